@@ -243,9 +243,9 @@ namespace TcEventConfigurator2
             ArrayList listMessages = new ArrayList();
             ArrayList listLCIDs = new ArrayList();
             string strMsg;
-            // Unlike the name loop, nothing here catches exceptions. A failure while reading or
-            // setting messages propagates out of MergeSource and Merge, and changes made so far
-            // stay in place.
+            // Unlike the name loop, reading the merged messages and setting them is not guarded. A
+            // failure there propagates out of MergeSource and Merge, and changes made so far stay
+            // in place. Only the lookup in evtOrg below treats a failure as a missing message.
             int lcid = evtMerge.GetFirstMessage(out strMsg);
             while (strMsg != null)
             {
@@ -258,7 +258,16 @@ namespace TcEventConfigurator2
                 lcid = (int)listLCIDs[i];
                 strMsg = (string)(listMessages[i]);
                 // does this entry already exist?
-                string msgOrg = evtOrg.get_MsgString(lcid);
+                string msgOrg = null;
+                try
+                {
+                    // A failing lookup counts as a missing message.
+                    msgOrg = evtOrg.get_MsgString(lcid);
+                }
+                catch (Exception)
+                {
+                    msgOrg = null;
+                }
                 // A null string means no message exists for this LCID.
                 if (msgOrg == null)
                 {   // just add message						

@@ -29,6 +29,7 @@ namespace TcEventConfigurator2
 
 		public string  sMessage;
 		public int     sLangId;
+		public int     id;
 		private static NameValueCollection nv=null;
 		private static  bool init_done=false;
 		private bool   minimal=false;
@@ -115,6 +116,18 @@ namespace TcEventConfigurator2
 		public LangId()
 		{
 			InitializeComponent();
+		}
+		/// <summary>
+		/// Reads the language ID from a list-view column key such as "1033". A key that is not a
+		/// number gives id 0.
+		/// </summary>
+		public LangId(string columnname)
+		{
+			try
+			{
+				id=Convert.ToInt32(columnname);
+			}
+			catch(Exception){id=0;}
 		}
 		/// <summary>
 		/// With minimal set, the message label and text box are hidden and the remaining controls

@@ -944,6 +944,8 @@ namespace TcEventConfigurator2
 			// 
 			this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
 			this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+			// The pictures are not shipped: blank images hold their places.
+			for (int i = this.imageList.Images.Count; i < 15; i++) this.imageList.Images.Add(new System.Drawing.Bitmap(16, 16));
 			this.imageList.Images.SetKeyName(0, "copy.gif");
 			this.imageList.Images.SetKeyName(1, "");
 			this.imageList.Images.SetKeyName(2, "doclink.gif");
@@ -1843,7 +1845,7 @@ namespace TcEventConfigurator2
             {
                 try
                 {
-                    axEvtCfgEditor1.SelectItem(source, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_SOURCE, 0);
+                    axEvtCfgEditor1.SelectItem(source.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_SOURCE, 0);
                     ActiveItem = TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_SOURCE;
                     break;
                 } 
@@ -1858,6 +1860,15 @@ namespace TcEventConfigurator2
         {
             Application.OpenForms[0].BeginInvoke(new MethodInvoker(delegate()
             {
+                cfg.Base.SourceNew += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceNew);
+                cfg.Base.SourceEdit += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceEdit);
+                cfg.Base.SourceDelete += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceDelete);
+                cfg.Base.EventNew += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventNew);
+                cfg.Base.EventEdit += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventEdit);
+                cfg.Base.EventDelete += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventDelete);
+                cfg.Base.LinkNew += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkNew);
+                cfg.Base.LinkEdit += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkEdit);
+                cfg.Base.LinkDelete += new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkDelete);
             }));
 		}
 
@@ -1865,6 +1876,15 @@ namespace TcEventConfigurator2
 		{
             Application.OpenForms[0].BeginInvoke(new MethodInvoker(delegate()
             {
+                cfg.Base.SourceNew -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceNew);
+                cfg.Base.SourceEdit -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceEdit);
+                cfg.Base.SourceDelete -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnSourceDelete);
+                cfg.Base.EventNew -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventNew);
+                cfg.Base.EventEdit -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventEdit);
+                cfg.Base.EventDelete -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnEventDelete);
+                cfg.Base.LinkNew -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkNew);
+                cfg.Base.LinkEdit -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkEdit);
+                cfg.Base.LinkDelete -= new TCEVENTCONFIGLib.EvtCfgChangeEventHandler(OnLinkDelete);
             }));
 		}
 
@@ -2612,13 +2632,13 @@ namespace TcEventConfigurator2
                 // If the message cannot be selected, the tree falls back to the event's list node.
                 try
                 {
-                    axEvtCfgEditor1.SelectItem(evt, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_MSG, langid);
+                    axEvtCfgEditor1.SelectItem(evt.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_MSG, langid);
                 }
                 catch (Exception)
                 {
                     try
                     {
-                        axEvtCfgEditor1.SelectItem(evt, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_EVENT_LIST, -1);
+                        axEvtCfgEditor1.SelectItem(evt.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_EVENT_LIST, -1);
                     }
                     catch (Exception) { }
                 }
@@ -2800,13 +2820,13 @@ namespace TcEventConfigurator2
                 // If the URL cannot be selected, the tree falls back to the doc-link node.
                 try
                 {
-                    axEvtCfgEditor1.SelectItem(lnk, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK_URL, langid);
+                    axEvtCfgEditor1.SelectItem(lnk.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK_URL, langid);
                 }
                 catch (Exception)
                 {
                     try 
                     {
-                        axEvtCfgEditor1.SelectItem(lnk, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK, 0);
+                        axEvtCfgEditor1.SelectItem(lnk.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK, 0);
                     }
                     catch (Exception) { }
                     
@@ -2985,6 +3005,11 @@ namespace TcEventConfigurator2
                 CurrentFile = null;
 
                 isSaving = false;
+                // The window is released as loadComplete does on success.
+                progressBar.Visible = false;
+                statusBar1.Panels[0].Text = "";
+                axEvtCfgEditor1.Redraw = 1;
+                this.Enabled = true;
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_invalidfile") + hr);
             }
             else
@@ -3085,6 +3110,111 @@ namespace TcEventConfigurator2
 		private void menuSave_Click(object sender, System.EventArgs e)
 		{
 			menuSaveAs_Click("save", e);
+		}
+
+		/// <summary>
+		/// The sender is a file path (command line, recent list), "merge" (File > Merge, which
+		/// loads into cfg2 and finishes with mergeLoadComplete), or anything else, which asks with
+		/// the open dialog. The parser finishes through loadComplete once the call has returned.
+		/// </summary>
+		private void menuOpen_Click(object sender, System.EventArgs e)
+		{
+			string file = sender as string;
+			bool merge = (file == "merge");
+			if(!merge)
+			{
+				// Continue means a save has started, and loadComplete replays Open through
+				// aftersave.
+				CheckChangeOptions check = CheckChanged();
+				if(check == CheckChangeOptions.Continue)
+				{
+					aftersave = DoAfterSave.Open;
+				}
+				if(check != CheckChangeOptions.NoChange)
+				{
+					return;
+				}
+			}
+			if(file == null || merge)
+			{
+				openFileDialog1.Filter = EvtConfigurationNET.getFileExt(false);
+				if(openFileDialog1.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
+				file = openFileDialog1.FileName;
+			}
+			Parser = EvtConfigurationNET.getParser(file);
+			if(Parser == null)
+			{
+				return;
+			}
+			startParser(LocRM.GetString("opening"));
+			if(merge)
+			{
+				Parser.LoadComplete += new TCEVENTCONFIGLib.EvtCfgParserEventHandler(mergeLoadComplete);
+				Parser.Load(file, cfg2.Base);
+				return;
+			}
+			Parser.LoadComplete += new TCEVENTCONFIGLib.EvtCfgParserEventHandler(loadComplete);
+			if(Parser.Load(file, cfg.Base) == 0)
+			{
+				CurrentFile = file;
+				hasChanged = false;
+				addRecentFile(file);
+			}
+			else
+			{
+				removeRecentFile(file);
+			}
+			updateRecentFiles();
+		}
+
+		/// <summary>
+		/// The sender "save" writes to CurrentFile; anything else, or no file yet, asks with the
+		/// save dialog first. isSaving tells loadComplete that a save ran.
+		/// </summary>
+		private void menuSaveAs_Click(object sender, System.EventArgs e)
+		{
+			string file = CurrentFile;
+			if(sender as string != "save" || file == null || file == "")
+			{
+				saveFileDialog1.Filter = EvtConfigurationNET.getFileExt(true);
+				if(saveFileDialog1.ShowDialog() != DialogResult.OK)
+				{
+					return;
+				}
+				file = saveFileDialog1.FileName;
+			}
+			Parser = EvtConfigurationNET.getParser(file);
+			if(Parser == null)
+			{
+				return;
+			}
+			isSaving = true;
+			startParser(LocRM.GetString("saving"));
+			Parser.LoadComplete += new TCEVENTCONFIGLib.EvtCfgParserEventHandler(loadComplete);
+			if(Parser.Save(file, cfg.Base) == 0)
+			{
+				CurrentFile = file;
+				hasChanged = false;
+			}
+		}
+
+		/// <summary>
+		/// Detaches the configuration events and holds the window until loadComplete or
+		/// mergeLoadComplete has run.
+		/// </summary>
+		private void startParser(string status)
+		{
+			deleteConfigEvents();
+			axEvtCfgEditor1.Redraw = 0;
+			this.Enabled = false;
+			this.Cursor = Cursors.WaitCursor;
+			statusBar1.Panels[0].Text = status;
+			progressBar.Value = 0;
+			progressBar.Visible = true;
+			Parser.EventLoaded += new TCEVENTCONFIGLib.EvtCfgParserEventHandler(eventLoaded);
 		}
 
 		private void menuTitleFile_Popup(object sender, System.EventArgs e)
@@ -4440,8 +4570,8 @@ namespace TcEventConfigurator2
 				return;
 			}
 
-			// col only moves forward, and each language's column is searched from just after the
-			// previous match. Messages must therefore arrive in the same order as the columns.
+			// col is reset after each message, so each language's column is searched from 0 and
+			// the messages may arrive in any order.
 			int col = 0;
 			for(int i=0; i<255; i++)
 			{
@@ -4485,7 +4615,7 @@ namespace TcEventConfigurator2
 				{
 					num = -1;
 				}
-				col++;
+				col = 0;
 			}
 			
 			if(add)

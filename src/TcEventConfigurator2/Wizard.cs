@@ -781,7 +781,7 @@ namespace TcEventConfigurator2
 					message_add_LangId.Enabled = false;
 					return;
 				}
-				Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show("err_languagemax");
+				Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_languagemax"));
 				return;
 			}
             try

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using TcEventConfigurator2;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TcEventConfigurator2.Tests
+{
+    /// <summary>
+    /// Runs the program's forms on a thread of their own with a Windows Forms message queue, and
+    /// answers the modal dialogs they open as a user would, by clicking their buttons.
+    /// </summary>
+    static class Ui
+    {
+        public const string KeyPath = "SOFTWARE\\Privalix\\TcEventConfig";
+        static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
+        public static readonly List<string> Shown = new List<string>();
+
+        public static void Run(Action body)
+        {
+            Exception error = null;
+            Thread t = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+                timer.Tick += (s, e) => Respond();
+                timer.Start();
+                try { body(); }
+                catch (Exception ex) { error = ex; }
+                finally
+                {
+                    timer.Stop();
+                    answers.Clear();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        Set(f, "changestatus", false);
+                        f.Dispose();
+                    }
+                }
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            t.Join();
+            if (error != null)
+                throw new Exception(error.Message, error);
+        }
+
+        /// <summary>A fresh settings key, as the installer leaves it.</summary>
+        public static void ResetRegistry()
+        {
+            Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(KeyPath, false);
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(KeyPath).Close();
+        }
+
+        public static Main1 Start(params string[] args)
+        {
+            Main1 main = new Main1(args.Length == 0 ? new[] { "nowiz" } : args);
+            main.Show();
+            Pump();
+            return main;
+        }
+
+        public static void Pump()
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>The next modal dialog is handed to act; it returns true once it has answered.</summary>
+        public static void Answer(Func<Form, bool> act)
+        {
+            answers.Enqueue(act);
+        }
+
+        /// <summary>The next modal dialog is answered with the button of that text.</summary>
+        public static void Click(string button, Action<Form> fill = null)
+        {
+            Answer(f =>
+            {
+                if (fill != null) fill(f);
+                return Press(f, button);
+            });
+        }
+
+        static void Respond()
+        {
+            Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            if (modal == null)
+                return;
+            Shown.Add(DialogText(modal));
+            if (answers.Count == 0)
+            {
+                modal.DialogResult = DialogResult.Cancel;
+                return;
+            }
+            if (answers.Peek()(modal))
+                answers.Dequeue();
+        }
+
+        /// <summary>The text of a message box, or the title of another dialog.</summary>
+        public static string DialogText(Form f)
+        {
+            FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return text != null ? (string)text.GetValue(f) : f.Text;
+        }
+
+        public static bool Press(Control root, string text)
+        {
+            Button b = All<Button>(root).FirstOrDefault(x => x.Text.Replace("&", "") == text && x.Visible);
+            if (b == null)
+                return false;
+            b.PerformClick();
+            return true;
+        }
+
+        public static IEnumerable<T> All<T>(Control root) where T : Control
+        {
+            foreach (Control c in root.Controls)
+            {
+                if (c is T)
+                    yield return (T)c;
+                foreach (T x in All<T>(c))
+                    yield return x;
+            }
+        }
+
+        public static T Get<T>(object o, string name)
+        {
+            return (T)Field(o.GetType(), name).GetValue(o);
+        }
+
+        public static void Set(object o, string name, object value)
+        {
+            FieldInfo f = Field(o.GetType(), name);
+            if (f != null)
+                f.SetValue(o, value);
+        }
+
+        static FieldInfo Field(Type t, string name)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null)
+                    return f;
+            }
+            return null;
+        }
+
+        public static object Call(object o, string name, params object[] args)
+        {
+            MethodInfo m = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(x => x.Name == name && x.GetParameters().Length == args.Length);
+            try { return m.Invoke(o, args); }
+            catch (TargetInvocationException ex) { throw ex.InnerException; }
+        }
+
+        /// <summary>Runs a menu command's click handler as the menu item does.</summary>
+        public static void Menu(Main1 main, string item)
+        {
+            Get<ToolStripMenuItem>(main, item).PerformClick();
+            Pump();
+        }
+
+        public static string TempFile(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "evtcfg-tests");
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, name);
+        }
+    }
+}
