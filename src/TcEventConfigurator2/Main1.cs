@@ -2323,6 +2323,22 @@ namespace TcEventConfigurator2
 
             if (cm != null)
             {
+				refreshGrid(cm);
+			}
+		}
+
+		/// <summary>
+		/// Mono's DataGrid moves to the first row of a list that was empty before it has read the
+		/// new rows, and throws; the second Refresh finds the position set and reads the rows.
+		/// </summary>
+		private void refreshGrid(CurrencyManager cm)
+		{
+			try
+			{
+				cm.Refresh();
+			}
+			catch (IndexOutOfRangeException)
+			{
 				cm.Refresh();
 			}
 		}
@@ -2517,7 +2533,7 @@ namespace TcEventConfigurator2
 			CurrencyManager cm = (CurrencyManager) dataGridMessage.BindingContext[messageList];
             if (cm != null)
             {
-				cm.Refresh();
+				refreshGrid(cm);
 			}
 		}
 
@@ -2702,7 +2718,7 @@ namespace TcEventConfigurator2
 			CurrencyManager cm = (CurrencyManager) dataGridDok.BindingContext[dokList];
             if (cm != null)
             {
-				cm.Refresh();
+				refreshGrid(cm);
 			}
 		}
 
@@ -3073,7 +3089,7 @@ namespace TcEventConfigurator2
 				{
 					this.Close();
 				}
-				if(aftersave == DoAfterSave.Open)
+				else if(aftersave == DoAfterSave.Open)
 				{
 					menuOpen_Click(new System.Object(), new System.EventArgs());
 				}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -22,33 +23,57 @@ namespace TcEventConfigurator2.Tests
         static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
         public static readonly List<string> Shown = new List<string>();
 
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        static Thread thread;
+
+        /// <summary>
+        /// Runs the body on the one thread that holds every window of the tests: Mono's Windows
+        /// Forms posts to the thread that first used it.
+        /// </summary>
         public static void Run(Action body)
         {
-            Exception error = null;
-            Thread t = new Thread(() =>
+            if (thread == null)
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
-                timer.Tick += (s, e) => Respond();
-                timer.Start();
-                try { body(); }
-                catch (Exception ex) { error = ex; }
-                finally
+                thread = new Thread(() =>
                 {
-                    timer.Stop();
-                    answers.Clear();
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                    foreach (Action a in work.GetConsumingEnumerable())
+                        a();
+                });
+                thread.IsBackground = true;
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.Start();
+            }
+            Exception error = null;
+            Shown.Clear();
+            using (ManualResetEvent done = new ManualResetEvent(false))
+            {
+                work.Add(() =>
+                {
+                    ThreadExceptionEventHandler thrown = (s, e) => { if (error == null) error = e.Exception; };
+                    Application.ThreadException += thrown;
+                    System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+                    timer.Tick += (s, e) => Respond();
+                    timer.Start();
+                    try { body(); }
+                    catch (Exception ex) { if (error == null) error = ex; }
+                    finally
                     {
-                        Set(f, "changestatus", false);
-                        f.Dispose();
+                        Application.ThreadException -= thrown;
+                        timer.Stop();
+                        answers.Clear();
+                        foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                        {
+                            Set(f, "changestatus", false);
+                            f.Dispose();
+                        }
+                        done.Set();
                     }
-                }
-            });
-            t.SetApartmentState(ApartmentState.STA);
-            t.Start();
-            t.Join();
+                });
+                done.WaitOne();
+            }
             if (error != null)
-                throw new Exception(error.Message, error);
+                throw new Exception(error.ToString(), error);
         }
 
         /// <summary>A fresh settings key, as the installer leaves it.</summary>
@@ -60,7 +85,7 @@ namespace TcEventConfigurator2.Tests
 
         public static Main1 Start(params string[] args)
         {
-            Main1 main = new Main1(args.Length == 0 ? new[] { "nowiz" } : args);
+            Main1 main = new Main1(args);
             main.Show();
             Pump();
             return main;
@@ -68,14 +93,14 @@ namespace TcEventConfigurator2.Tests
 
         public static void Pump()
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 10; i++)
             {
                 Application.DoEvents();
-                Thread.Sleep(10);
+                Thread.Sleep(20);
             }
         }
 
-        /// <summary>The next modal dialog is handed to act; it returns true once it has answered.</summary>
+        /// <summary>The next modal dialog is handed to act, which returns false when it could not answer.</summary>
         public static void Answer(Func<Form, bool> act)
         {
             answers.Enqueue(act);
@@ -102,8 +127,11 @@ namespace TcEventConfigurator2.Tests
                 modal.DialogResult = DialogResult.Cancel;
                 return;
             }
-            if (answers.Peek()(modal))
-                answers.Dequeue();
+            if (!answers.Dequeue()(modal))
+            {
+                Shown.Add("unanswered");
+                modal.DialogResult = DialogResult.Cancel;
+            }
         }
 
         /// <summary>The text of a message box, or the title of another dialog.</summary>
@@ -120,6 +148,16 @@ namespace TcEventConfigurator2.Tests
                 return false;
             b.PerformClick();
             return true;
+        }
+
+        /// <summary>Types the path into an open or save file dialog and confirms it.</summary>
+        public static bool FileDialog(Form f, string path)
+        {
+            ComboBox name = All<ComboBox>(f).FirstOrDefault(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            if (name == null)
+                return false;
+            name.Text = path;
+            return Press(f, "Open") || Press(f, "Save");
         }
 
         public static IEnumerable<T> All<T>(Control root) where T : Control
