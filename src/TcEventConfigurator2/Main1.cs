@@ -271,12 +271,10 @@ namespace TcEventConfigurator2
 		public Main1(string[] args)
 		{
 			// The key is opened writable because the language and recent-file settings are written
-			// back to it later.
+			// back to it later. It is opened as one path, so a missing Privalix key gives null too.
 			Microsoft.Win32.RegistryKey rk =
 				Microsoft.Win32.Registry.CurrentUser.
-				OpenSubKey("SOFTWARE").
-				OpenSubKey("Privalix").
-				OpenSubKey("TcEventConfig", true);
+				OpenSubKey("SOFTWARE\\Privalix\\TcEventConfig", true);
 
 			// Without the key, the program ends here with exit code 0, before any control is
 			// created.

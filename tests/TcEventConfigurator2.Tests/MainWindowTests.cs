@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -27,6 +28,36 @@ namespace TcEventConfigurator2.Tests
                 Ui.Start("nowiz");
                 Assert.Empty(Ui.Shown);
             });
+        }
+
+        [Fact]
+        public void WithoutTheRegistryKeyTheErrorIsShownAndTheProgramEnds()
+        {
+            string home = Path.Combine(Path.GetTempPath(), "evtcfg-nokey");
+            Directory.CreateDirectory(home);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TcEventConfigurator2.exe") + "\"");
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["HOME"] = home;
+            using (Process program = Process.Start(start))
+            {
+                string window = Run("xdotool", "search --sync --name \"^Event Configurator$\"").Split('\n')[0];
+                Assert.False(program.HasExited);
+                Run("xdotool", "windowfocus --sync " + window + " key Return");
+                Assert.True(program.WaitForExit(20000));
+                Assert.Equal(0, program.ExitCode);
+            }
+            Assert.False(Directory.Exists(Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "privalix", "tceventconfig")));
+        }
+
+        static string Run(string file, string args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(start))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                Assert.True(p.WaitForExit(20000));
+                return output.Trim();
+            }
         }
 
         [Fact]
