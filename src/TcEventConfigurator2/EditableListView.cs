@@ -240,6 +240,7 @@ namespace TcEventConfigurator2
             this.ClientSizeChanged += new EventHandler(EditableListView_ClientSizeChanged);
             this.KeyUp += new System.Windows.Forms.KeyEventHandler(EditableListView_KeyUp);
             this.GotFocus += new System.EventHandler(EditableListView_GotFocus);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(EditableListView_MouseDown);
             this.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(this.EditableListView_ColumnWidthChanged);
 
             this.Scrollable = true;
@@ -454,6 +455,26 @@ namespace TcEventConfigurator2
 
             base.WndProc(ref m);
         }
+
+        /// <summary>
+        /// Mono's ListView takes mouse presses in an inner control and only raises MouseDown, so
+        /// WndProc never sees WM_LBUTTONDOWN, and the stand-in SendMessage cannot send the press
+        /// again. Under Mono the list takes focus and the press is handed to WndProc here;
+        /// monoPress keeps WndProc's base call from raising MouseDown into it again.
+        /// </summary>
+        private void EditableListView_MouseDown(object sender, MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left && !this.monoPress && Type.GetType("Mono.Runtime") != null)
+            {
+                this.monoPress = true;
+                this.Focus();
+                System.Windows.Forms.Message m = System.Windows.Forms.Message.Create(this.Handle, 0x0201, IntPtr.Zero, (IntPtr)((e.Y << 16) | (e.X & 0xFFFF)));
+                this.WndProc(ref m);
+                this.monoPress = false;
+            }
+        }
+
+        private bool monoPress;
 
         private void EditableListView_GotFocus(object sender, EventArgs e)
         {

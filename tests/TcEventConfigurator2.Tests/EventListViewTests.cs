@@ -1,0 +1,238 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace TcEventConfigurator2.Tests
+{
+    /// <summary>The event list of a source: showing, editing, adding and deleting events.</summary>
+    public class EventListViewTests
+    {
+        /// <summary>Source 100 with events in 1033 only, in 1031 and 1033, and in 1033 and 1031.</summary>
+        static string Orders(string name)
+        {
+            string file = Ui.TempFile(name);
+            File.WriteAllText(file,
+                "<EventConfiguration><Source Id=\"100\"><Name LangId=\"1033\">Motor</Name>" +
+                "<Event Id=\"1\" Class=\"0\" Priority=\"0\" MustConfirm=\"0\"><Message LangId=\"1033\">Hot</Message></Event>" +
+                "<Event Id=\"2\" Class=\"0\" Priority=\"0\" MustConfirm=\"0\"><Message LangId=\"1031\">Kalt</Message><Message LangId=\"1033\">Cold</Message></Event>" +
+                "<Event Id=\"3\" Class=\"0\" Priority=\"0\" MustConfirm=\"0\"><Message LangId=\"1033\">Dry</Message><Message LangId=\"1031\">Trocken</Message></Event>" +
+                "</Source></EventConfiguration>");
+            return file;
+        }
+
+        static AxTCEVENTCONFIGLib.AxEvtCfgEditor Editor(Main1 main)
+        {
+            return Ui.Get<AxTCEVENTCONFIGLib.AxEvtCfgEditor>(main, "axEvtCfgEditor1");
+        }
+
+        /// <summary>Opens the file and selects the "Events" node of source 100 in the tree.</summary>
+        static EditableListView ShowEventList(Main1 main)
+        {
+            Editor(main).SelectItem(main.cfg.GetSourceBase(100), TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_EVENT_LIST, -1);
+            Ui.Pump();
+            return Ui.Get<EditableListView>(main, "listView1");
+        }
+
+        static string Cell(EditableListView list, string evt, string lang)
+        {
+            return list.Items[evt].SubItems[list.columns.IndexOf(lang)].Text;
+        }
+
+        /// <summary>A left press on the cell, as Mono's list hands it on: through MouseDown.</summary>
+        static void Press(EditableListView list, string evt, string lang)
+        {
+            System.Drawing.Rectangle r = list.Items[evt].SubItems[list.columns.IndexOf(lang)].Bounds;
+            Ui.Call(list, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0));
+            Ui.Pump();
+        }
+
+        static TextBox EditBox(EditableListView list)
+        {
+            return Ui.Get<TextBox>(list, "editBox");
+        }
+
+        /// <summary>Opens the list's context menu and clicks its item with that text.</summary>
+        static void ContextMenu(EditableListView list, string item)
+        {
+            Ui.Call(list.ContextMenu, "OnPopup", EventArgs.Empty);
+            list.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == item).PerformClick();
+            Ui.Pump();
+        }
+
+        [Fact]
+        public void EventsInAnyLanguageOrderShowInTheirColumns()
+        {
+            string file = Orders("orders.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+                Assert.True(list.Visible);
+                Assert.Equal(new[] { "", "1033", "1031" }, list.columns.Cast<string>());
+                Assert.Equal(new[] { "1", "2", "3" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal("Hot", Cell(list, "1", "1033"));
+                Assert.Equal("", Cell(list, "1", "1031"));
+                Assert.Equal("Cold", Cell(list, "2", "1033"));
+                Assert.Equal("Kalt", Cell(list, "2", "1031"));
+                Assert.Equal("Dry", Cell(list, "3", "1033"));
+                Assert.Equal("Trocken", Cell(list, "3", "1031"));
+            });
+        }
+
+        [Fact]
+        public void ClickClickTypeEnterChangesTheMessage()
+        {
+            string file = Orders("listedit.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+                Assert.DoesNotContain("*", main.Text);
+
+                // The first press highlights the cell read-only, the second opens it for typing.
+                Press(list, "2", "1031");
+                Assert.True(EditBox(list).Visible);
+                Assert.True(EditBox(list).ReadOnly);
+                Assert.Equal("Kalt", EditBox(list).Text);
+                Press(list, "2", "1031");
+                Assert.False(EditBox(list).ReadOnly);
+
+                EditBox(list).Text = "Eisig";
+                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+                Ui.Pump();
+                Assert.Equal("Eisig", main.cfg.GetSourceBase(100).GetEvent(2).get_MsgString(1031));
+                Assert.Equal("Cold", main.cfg.GetSourceBase(100).GetEvent(2).get_MsgString(1033));
+                Assert.Equal("Eisig", Cell(list, "2", "1031"));
+                Assert.StartsWith("Event Configurator - *", main.Text);
+
+                Editor(main).SelectItem(main.cfg.GetSourceBase(100).GetEvent(2));
+                Ui.Pump();
+                NameList messages = main.messageList;
+                Assert.Equal("Eisig", messages.getNameRow(messages.IndexOfLangId(1031)).Name);
+                TreeNode events = Edit.Tree(main).Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Events");
+                Assert.Contains(events.Nodes[1].Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text == "1031: Eisig");
+            });
+        }
+
+        [Fact]
+        public void EscapeAndAnUnchangedTextWriteNothing()
+        {
+            string file = Orders("listescape.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                Press(list, "3", "1033");
+                Press(list, "3", "1033");
+                EditBox(list).Text = "Wet";
+                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Escape));
+                Ui.Pump();
+                Assert.Equal("Dry", EditBox(list).Text);
+                Assert.Equal("Dry", Cell(list, "3", "1033"));
+
+                Press(list, "3", "1033");
+                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+                Ui.Pump();
+                Assert.Equal("Dry", main.cfg.GetSourceBase(100).GetEvent(3).get_MsgString(1033));
+                Assert.DoesNotContain("*", main.Text);
+
+                // A press on the id column selects the row and opens no editor.
+                Press(list, "1", "");
+                Assert.False(EditBox(list).Visible);
+                Assert.Equal(new[] { "1" }, list.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+            });
+        }
+
+        [Fact]
+        public void NewEventAddsARowWithTheNextFreeId()
+        {
+            string file = Orders("listnew.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+                ContextMenu(list, "New Event");
+                Assert.Equal(new[] { "1", "2", "3", "4" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.NotNull(main.cfg.GetSourceBase(100).GetEvent(4));
+                Assert.StartsWith("Event Configurator - *", main.Text);
+
+                // The new event's first message is typed into its empty cell.
+                Press(list, "4", "1033");
+                Press(list, "4", "1033");
+                EditBox(list).Text = "Wet";
+                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+                Ui.Pump();
+                Assert.Equal("Wet", main.cfg.GetSourceBase(100).GetEvent(4).get_MsgString(1033));
+            });
+        }
+
+        [Fact]
+        public void NewLanguageAddsTheColumnPickedOnceOnly()
+        {
+            string file = Orders("listlang.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                Ui.Click("OK", f => Ui.Get<ComboBox>(f, "langbox").Text = "1036 - French");
+                ContextMenu(list, "New Language");
+                Assert.Equal(new[] { "", "1033", "1031", "1036" }, list.columns.Cast<string>());
+                Assert.All(list.Items.Cast<ListViewItem>(), i => Assert.Equal("", i.SubItems[3].Text));
+
+                Ui.Shown.Clear();
+                Ui.Click("OK", f => Ui.Get<ComboBox>(f, "langbox").Text = "1031 - German");
+                Ui.Click("OK");
+                ContextMenu(list, "New Language");
+                Assert.Contains(Ui.Shown, s => s.Contains("This entry has already been added."));
+                Assert.Equal(4, list.columns.Count);
+
+                // A message typed into the new column is written in that language.
+                Press(list, "1", "1036");
+                Press(list, "1", "1036");
+                EditBox(list).Text = "Chaud";
+                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+                Ui.Pump();
+                Assert.Equal("Chaud", main.cfg.GetSourceBase(100).GetEvent(1).get_MsgString(1036));
+            });
+        }
+
+        [Fact]
+        public void SelectAllInvertAndDeleteRemoveTheEvents()
+        {
+            string file = Orders("listdelete.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                ContextMenu(list, "Select All");
+                Assert.Equal(3, list.SelectedItems.Count);
+                list.Items["1"].Selected = false;
+                ContextMenu(list, "Invert Selection");
+                Assert.Equal(new[] { "1" }, list.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+
+                ContextMenu(list, "Delete Selected Events");
+                Assert.Equal(new[] { "2", "3" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Null(main.cfg.GetSourceBase(100).GetEvent(1));
+                Assert.StartsWith("Event Configurator - *", main.Text);
+
+                // The Delete key removes the selected events, from the end, each once.
+                ContextMenu(list, "Select All");
+                Ui.Call(list, "OnKeyUp", new KeyEventArgs(Keys.Delete));
+                Ui.Pump();
+                Assert.Empty(list.Items);
+                Assert.Equal(0, main.cfg.GetSourceBase(100).EventCount);
+            });
+        }
+    }
+}
