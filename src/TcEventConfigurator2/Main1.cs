@@ -41,8 +41,8 @@ namespace TcEventConfigurator2
 		// event id of the last selected event
 		private int lastEventId;
 
-		// Event and parser objects
-		private TCEVENTCONFIGLib.EvtCfgParser Parser;
+		// Event and parser objects. Activate may run before an open or save has set the parser.
+		private TCEVENTCONFIGLib.EvtCfgParser Parser = new TCEVENTCONFIGLib.EvtCfgParser();
 
 		// the current filename
 		private string CurrentFile = "";
