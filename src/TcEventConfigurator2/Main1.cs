@@ -1677,8 +1677,10 @@ namespace TcEventConfigurator2
 			if(argfile.Length > 0)
 			{
 				// The path is passed as the sender, as onRecentClick does. It is cleared
-				// afterwards so it is opened only once.
-				menuOpen_Click(argfile, new System.EventArgs());
+				// afterwards so it is opened only once. The open is posted, because under Mono a
+				// window that is shown while disabled takes no input afterwards.
+				string file = argfile;
+				BeginInvoke(new MethodInvoker(delegate() { menuOpen_Click(file, new System.EventArgs()); }));
 				argfile = "";
 			}
 
