@@ -124,7 +124,8 @@ namespace TcEventConfigurator2.Tests
             Shown.Add(DialogText(modal));
             if (answers.Count == 0)
             {
-                modal.DialogResult = DialogResult.Cancel;
+                if (!Press(modal, "Cancel"))
+                    modal.DialogResult = DialogResult.Cancel;
                 return;
             }
             if (!answers.Dequeue()(modal))
