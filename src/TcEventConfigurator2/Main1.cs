@@ -4437,10 +4437,10 @@ namespace TcEventConfigurator2
 				// with restart set, and the next close relaunches it.
 				this.restart = true;
 
-				if(!before_close())
-				{
-					Application.Exit();     
-				}
+				// Mono's Application.Exit raises no FormClosed, so the relaunch in
+				// Main1_FormClosed never ran there. Close ends the program with the main window
+				// and runs before_close through Main1_Closing, so the save question comes once.
+				this.Close();
 			}
 		}
 
@@ -4458,10 +4458,7 @@ namespace TcEventConfigurator2
 					OpenSubKey("TcEventConfig", true);
 				rk.SetValue("Language", "1033");
 				this.restart = true;
-				if(!before_close())
-				{
-					Application.Exit();     
-				}
+				this.Close();
 			}
 		}
 
