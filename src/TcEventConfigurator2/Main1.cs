@@ -3371,11 +3371,11 @@ namespace TcEventConfigurator2
 			int selected;
             ArrayList sourceids;
 
-            GetSourceIdList(nameList.SourceId, out selected, out sourceids);
+            ArrayList sourcenames = GetSourceIdList(nameList.SourceId, out selected, out sourceids);
 			
             i.SourceIDs = sourceids;
 
-			i.SourceList.Items.AddRange(i.SourceIDs.ToArray());
+			i.SourceList.Items.AddRange(sourcenames.ToArray());
 			i.SourceList.SelectedIndex = selected;
 
             int source_id = cfg.NextFreeSourceId;
