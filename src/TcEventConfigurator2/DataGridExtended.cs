@@ -23,8 +23,15 @@ namespace TcEventConfigurator2
             NameList nl= (NameList)this.DataSource;
             if (nl == null) return false;
 
-        	for (int i = 0; i < nl.Count; ++i)
-                if (this.IsSelected(i)) return true;
+            // Mono's DataGrid moves the current cell of a refreshed list before it has read the
+            // new rows, and its IsSelected throws for a row it does not know yet; a throw out of
+            // CurrentCellChanged leaves the grid unable to move its current cell again.
+            try
+            {
+        	    for (int i = 0; i < nl.Count; ++i)
+                    if (this.IsSelected(i)) return true;
+            }
+            catch (IndexOutOfRangeException) { }
 			return false;		
         }
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
