@@ -42,8 +42,9 @@ namespace TcEventConfigurator2.Tests
             {
                 string window = Run("xdotool", "search --sync --name \"^Event Configurator$\"").Split('\n')[0];
                 Assert.False(program.HasExited);
-                Run("xdotool", "windowfocus --sync " + window + " key Return");
-                Assert.True(program.WaitForExit(20000));
+                for (int i = 0; i < 10 && !program.WaitForExit(2000); i++)
+                    Run("xdotool", "windowfocus --sync " + window + " key Return");
+                Assert.True(program.HasExited);
                 Assert.Equal(0, program.ExitCode);
             }
             Assert.False(Directory.Exists(Path.Combine(home, ".mono", "registry", "CurrentUser", "software", "privalix", "tceventconfig")));

@@ -128,7 +128,15 @@ namespace TcEventConfigurator2.Tests
                     modal.DialogResult = DialogResult.Cancel;
                 return;
             }
-            if (!answers.Dequeue()(modal))
+            // A dialog that the answer opens gets its answer from a timer of its own: Mono ticks
+            // no timer again while this one's handler runs.
+            System.Windows.Forms.Timer nested = new System.Windows.Forms.Timer { Interval = 50 };
+            nested.Tick += (s, e) => Respond();
+            nested.Start();
+            bool answered;
+            try { answered = answers.Dequeue()(modal); }
+            finally { nested.Dispose(); }
+            if (!answered)
             {
                 Shown.Add("unanswered");
                 modal.DialogResult = DialogResult.Cancel;
