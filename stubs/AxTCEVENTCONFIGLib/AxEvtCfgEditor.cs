@@ -477,6 +477,9 @@ namespace AxTCEVENTCONFIGLib
 
         private void RaiseSelChanged(EvtCfgEditorNode key)
         {
+            // A selection made in the tree leaves the focus in the tree, whatever the handlers
+            // show meanwhile.
+            bool focused = tree.Focused;
             raising++;
             try
             {
@@ -488,6 +491,8 @@ namespace AxTCEVENTCONFIGLib
             {
                 raising--;
             }
+            if (focused && !tree.Focused)
+                tree.Focus();
             if (raising == 0 && dirty && redraw != 0)
                 PostRebuild();
         }

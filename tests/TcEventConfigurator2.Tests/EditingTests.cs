@@ -45,6 +45,83 @@ namespace TcEventConfigurator2.Tests
             return Edit.Tree(main).SelectedNode.Text;
         }
 
+        /// <summary>Opens the Edit menu, which sets its commands, and clicks the item.</summary>
+        static void EditMenu(Main1 main, string item)
+        {
+            Ui.Get<ToolStripMenuItem>(main, "mEdit").ShowDropDown();
+            Ui.Menu(main, item);
+            Ui.Get<ToolStripMenuItem>(main, "mEdit").HideDropDown();
+        }
+
+        [Fact]
+        public void CopyAndPasteInTheTreeTakeAFreeIdOrName()
+        {
+            string file = Edit.SavedConfiguration("treecopy.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                TCEVENTCONFIGLib.EvtConfiguration cfg = main.cfg.Base;
+
+                ClickNode(main, "100");
+                EditMenu(main, "mCopy");
+                EditMenu(main, "mPaste");
+                Assert.Equal("Motor", cfg.GetSource(201).get_Name(1033));
+                Assert.Equal("Hot", cfg.GetSource(201).GetEvent(1).get_MsgString(1033));
+
+                ClickNode(main, "100", "Events", "1");
+                EditMenu(main, "mCopy");
+                ClickNode(main, "200");
+                EditMenu(main, "mPaste");
+                Assert.Equal("Hot", cfg.GetSource(200).GetEvent(2).get_MsgString(1033));
+
+                ClickNode(main, "100", "Events", "1", "Doc links", "manual");
+                EditMenu(main, "mCopy");
+                ClickNode(main, "100", "Events", "1");
+                EditMenu(main, "mPaste");
+                Assert.Equal(2, cfg.GetSource(100).GetEvent(1).DocLinkCount);
+                Assert.Equal(new[] { "3", "4", "4" }, Edit.Counts(main));
+            });
+        }
+
+        /// <summary>Edits a cell of the row with that name as the grid does, then leaves the cell.</summary>
+        static void EditCell(Main1 main, DataGrid grid, string name, int column, Action<NameRow> edit)
+        {
+            int row = main.nameList.Cast<NameRow>().ToList().FindIndex(r => r.Name == name);
+            grid.CurrentCell = new DataGridCell(row, column);
+            edit(main.nameList.getNameRow(row));
+            grid.CurrentCell = new DataGridCell(row == 0 ? 1 : 0, column);
+            Ui.Pump();
+        }
+
+        [Fact]
+        public void EditingAGridCellWritesTheTextAndRefusesALanguageInUse()
+        {
+            string file = Edit.SavedConfiguration("celledit.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                TCEVENTCONFIGLib.EvtCfgSource src = main.cfg.Base.GetSource(100);
+                DataGrid grid = Ui.Get<DataGrid>(main, "dataGridName");
+                ClickNode(main, "100", "1033");
+
+                EditCell(main, grid, "Motor", 1, r => r.Name = "Engine");
+                Assert.Equal("Engine", src.get_Name(1033));
+
+                EditCell(main, grid, "Engine", 0, r => r.LangId = 1036);
+                Assert.Equal("Engine", src.get_Name(1036));
+                Assert.Throws<System.Runtime.InteropServices.COMException>(() => src.get_Name(1033));
+
+                Ui.Shown.Clear();
+                Ui.Click("OK");
+                EditCell(main, grid, "Engine", 0, r => r.LangId = 1031);
+                Assert.Contains(Ui.Shown, t => t.EndsWith("An entry for this language ID already exists."));
+                Assert.Equal("Engine", src.get_Name(1036));
+                Assert.Equal("Antrieb", src.get_Name(1031));
+            });
+        }
+
         [Fact]
         public void SelectingTreeNodesShowsTheirPanelsAndGrids()
         {
