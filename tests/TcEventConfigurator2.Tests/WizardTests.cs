@@ -74,7 +74,7 @@ namespace TcEventConfigurator2.Tests
                 Ui.ResetRegistry();
                 Main1 main = Ui.Start("nowiz", file);
                 List<string> pages = new List<string>();
-                Ui.Answer(f => Confirming(f, () =>
+                Ui.Answer(f =>
                 {
                     Next(f);
                     Ui.Get<RadioButton>(f, "new_source").Checked = true;
@@ -102,7 +102,8 @@ namespace TcEventConfigurator2.Tests
                     Next(f);
                     pages.Add(Page(f));
                     Ui.Get<Button>(f, "m_cancelButton").PerformClick();
-                }));
+                    return true;
+                });
                 Ui.Menu(main, "mWizard");
                 Assert.Equal(new[]
                 {
@@ -152,28 +153,6 @@ namespace TcEventConfigurator2.Tests
                 Ui.Start();
                 Assert.Equal(new[] { "New Event Wizard" }, Ui.Shown);
             });
-        }
-
-        /// <summary>
-        /// Runs the steps of a wizard answer and clicks OK on the message boxes they open: the
-        /// timer that runs the answer does not tick again until the answer returns.
-        /// </summary>
-        static bool Confirming(Form wizard, Action steps)
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(x => x != wizard && x.Modal && x.Visible);
-                if (box != null)
-                {
-                    Ui.Shown.Add(Ui.DialogText(box));
-                    Ui.Press(box, "OK");
-                }
-            };
-            timer.Start();
-            try { steps(); }
-            finally { timer.Dispose(); }
-            return true;
         }
 
         static void Next(Form f)
