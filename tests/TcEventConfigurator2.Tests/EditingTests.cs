@@ -378,5 +378,25 @@ namespace TcEventConfigurator2.Tests
             Ui.Press(o, "Add");
             Application.DoEvents();
         }
+
+        /// <summary>Needs a window manager that activates the window, as the README's test command
+        /// starts one: the keys go to the active window.</summary>
+        [Fact]
+        public void F6AndShiftF6MoveTheFocusForwardAndBack()
+        {
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz");
+                Ui.Menu(main, "mAddSource");
+                TextBox langid = Ui.Get<TextBox>(main, "AddNameLangid");
+                langid.Focus();
+
+                Ui.Key("F6");
+                Assert.True(Ui.Get<TextBox>(main, "AddNameName").Focused);
+                Ui.Key("shift+F6");
+                Assert.True(langid.Focused);
+            });
+        }
     }
 }

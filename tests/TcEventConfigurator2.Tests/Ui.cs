@@ -100,6 +100,21 @@ namespace TcEventConfigurator2.Tests
             }
         }
 
+        /// <summary>Presses the keys (xdotool's names) on the active window and runs a message loop
+        /// for a while: Mono hands keys to shortcuts and dialog keys in the loop of Application.Run,
+        /// not in DoEvents.</summary>
+        public static void Key(string keys)
+        {
+            System.Diagnostics.Process.Start("xdotool", "key " + keys).WaitForExit();
+            ApplicationContext loop = new ApplicationContext();
+            using (System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 500 })
+            {
+                stop.Tick += (s, e) => loop.ExitThread();
+                stop.Start();
+                Application.Run(loop);
+            }
+        }
+
         /// <summary>The next modal dialog is handed to act, which returns false when it could not answer.</summary>
         public static void Answer(Func<Form, bool> act)
         {
