@@ -48,6 +48,16 @@ namespace TcEventConfigurator2.Tests
             Ui.Pump();
         }
 
+        /// <summary>Opens the cell for typing with two presses, types the text and presses Enter.</summary>
+        static void Type(EditableListView list, string evt, string lang, string text)
+        {
+            Press(list, evt, lang);
+            Press(list, evt, lang);
+            EditBox(list).Text = text;
+            Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
+            Ui.Pump();
+        }
+
         static TextBox EditBox(EditableListView list)
         {
             return Ui.Get<TextBox>(list, "editBox");
@@ -164,11 +174,7 @@ namespace TcEventConfigurator2.Tests
                 Assert.StartsWith("Event Configurator - *", main.Text);
 
                 // The new event's first message is typed into its empty cell.
-                Press(list, "4", "1033");
-                Press(list, "4", "1033");
-                EditBox(list).Text = "Wet";
-                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
-                Ui.Pump();
+                Type(list, "4", "1033", "Wet");
                 Assert.Equal("Wet", main.cfg.GetSourceBase(100).GetEvent(4).get_MsgString(1033));
             });
         }
@@ -196,11 +202,7 @@ namespace TcEventConfigurator2.Tests
                 Assert.Equal(4, list.columns.Count);
 
                 // A message typed into the new column is written in that language.
-                Press(list, "1", "1036");
-                Press(list, "1", "1036");
-                EditBox(list).Text = "Chaud";
-                Ui.Call(EditBox(list), "OnKeyUp", new KeyEventArgs(Keys.Enter));
-                Ui.Pump();
+                Type(list, "1", "1036", "Chaud");
                 Assert.Equal("Chaud", main.cfg.GetSourceBase(100).GetEvent(1).get_MsgString(1036));
             });
         }
