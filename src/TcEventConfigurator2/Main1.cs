@@ -2088,8 +2088,13 @@ namespace TcEventConfigurator2
 			// Must be set before updateButtons, which enables commands according to ActiveItem.
 			this.ActiveItem = e.newType;
 
-			// The message list follows the source that the name list now holds.
+			// The message list follows the source that the name list now holds, and the selected
+			// event, whose values the panel shows.
 			messageList.SourceId = nameList.SourceId;
+			if(evt != null)
+			{
+				messageList.EventId = evt.Id;
+			}
 			updateButtons();
 
 			// Issues the recorded selection again, now that ActiveItem and the buttons are
@@ -3039,6 +3044,12 @@ namespace TcEventConfigurator2
             merge.Merge(cfg.Base, cfg2.Base);
             cfg2.Clear();
             createConfigEvents();
+            // The detached handlers miss the merge's changes: mark and count them here.
+            if (hr == 0)
+            {
+                hasChanged = true;
+                updateStats();
+            }
         }
 
 		/// <summary>
@@ -3087,6 +3098,8 @@ namespace TcEventConfigurator2
 				updateRecentFiles();
 				if(aftersave == DoAfterSave.Close)
 				{
+					// Mono's Form ignores Close while the window is disabled.
+					this.Enabled = true;
 					this.Close();
 				}
 				else if(aftersave == DoAfterSave.Open)
@@ -3930,7 +3943,7 @@ namespace TcEventConfigurator2
 		#region misc
 		/// <summary>
 		/// Yes starts a save and returns Continue, and the caller must then defer its own action
-		/// through aftersave. No returns NoChange, so the caller goes on and the changes are
+		/// through aftersave; Cancel when no save started. No returns NoChange, so the caller goes on and the changes are
 		/// dropped.
 		/// </summary>
 		private CheckChangeOptions CheckChanged()
@@ -3955,7 +3968,8 @@ namespace TcEventConfigurator2
 					{
 						menuSaveAs_Click(new System.Object(), new System.EventArgs());
 					}
-					return CheckChangeOptions.Continue;
+					// A cancelled save dialog starts no save, and cancels the caller's action.
+					return isSaving ? CheckChangeOptions.Continue : CheckChangeOptions.Cancel;
 				}
 			}
 			return CheckChangeOptions.NoChange;
@@ -4321,6 +4335,9 @@ namespace TcEventConfigurator2
 			// A missing value means the wizard is enabled.
 			if(showwizard)
 			{
+				// Runs the command-line open that Main1_Load posted, so that the wizard sees the
+				// file's sources.
+				Application.DoEvents();
 				Microsoft.Win32.RegistryKey rk =
 				Microsoft.Win32.Registry.CurrentUser.
 				OpenSubKey("SOFTWARE").
@@ -4413,7 +4430,7 @@ namespace TcEventConfigurator2
 			{
 				src.Base = other.Source;
 				hasChanged = true;
-				updateEventList(nameList.EventId, nameList.SourceId);
+				updateEventList(messageList.EventId, nameList.SourceId);
 			}
 		}
 

@@ -925,13 +925,13 @@ namespace TcEventConfigurator2
 					if (EnableSourcename)
 					{
 						SourceTextArr[i] = new Label();
-						SourceTextArr[i].Location = new System.Drawing.Point(137,loc + 3);
-						SourceTextArr[i].Size = new System.Drawing.Size(73,14);
+						SourceTextArr[i].Location = new System.Drawing.Point(215,loc + 3);
+						SourceTextArr[i].Size = new System.Drawing.Size(85,14);
 						SourceTextArr[i].Text = LocRM.GetString("srcname");
 						groupBox3.Controls.Add(SourceTextArr[i]);
 						SourceNameArr[i] = new TextBox();
-						SourceNameArr[i].Location = new System.Drawing.Point(210,loc);
-						SourceNameArr[i].Size = new System.Drawing.Size(230,14);
+						SourceNameArr[i].Location = new System.Drawing.Point(300,loc);
+						SourceNameArr[i].Size = new System.Drawing.Size(140,14);
 						SourceNameArr[i].Text = "";
 						groupBox3.Controls.Add(SourceNameArr[i]);
 					}

@@ -147,7 +147,7 @@ namespace TCEVENTCONFIGLib
         }
 
         /// <summary>
-        /// One above the highest source id in use, 0 when there is no source.
+        /// One above the highest id in use, own ids and other ids, 0 when there is no source.
         /// </summary>
         public int NextFreeSourceId
         {
@@ -157,7 +157,11 @@ namespace TCEVENTCONFIGLib
                     return 0;
                 int max = int.MinValue;
                 foreach (EvtCfgSource src in sources.ToArray())
+                {
                     max = Math.Max(max, src.Id);
+                    foreach (int other in src.OtherIDs)
+                        max = Math.Max(max, other);
+                }
                 return max + 1;
             }
         }

@@ -346,6 +346,9 @@ namespace TcEventConfigurator2.Tests
                 Assert.Equal(new[] { "Other IDs", "Only integers are allowed.", "This entry has already been added.", "This source ID is already in use." }, Ui.Shown.Select(t => t.Substring(t.IndexOf('\n') + 1)));
                 Assert.Equal(new[] { 301 }, main.cfg.Base.GetSource(100).OtherIDs);
                 Assert.Equal("100, 301", Ui.Get<TextBox>(main, "tEventSourceId").Text);
+
+                Ui.Menu(main, "mAddSource");
+                Assert.Equal("302", Selected(main));
             });
         }
 
@@ -369,6 +372,45 @@ namespace TcEventConfigurator2.Tests
                 Ui.Menu(main, "mDelete");
                 Assert.Empty(main.nameList);
                 Assert.Null(src.GetDefaultName());
+            });
+        }
+
+        /// <summary>Apply after a doc link of another event, or after Other IDs, writes the selected event.</summary>
+        [Fact]
+        public void ApplyWritesTheSelectedEventAfterADocLinkOrOtherIds()
+        {
+            string file = Edit.SavedConfiguration("panelevent.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                ClickNode(main, "100", "Events");
+                Ui.Menu(main, "mAddEvent");
+                ClickNode(main, "100", "Events", "2", "Messages");
+                ClickNode(main, "100", "Events", "1", "Doc links", "manual");
+                ClickNode(main, "100", "Events", "2");
+                Ui.Get<TextBox>(main, "tEventPriority").Text = "7";
+                Ui.Get<Button>(main, "tEventUpdate").PerformClick();
+                Ui.Pump();
+                Assert.Equal(7, main.cfg.Base.GetSource(100).GetEvent(2).Priority);
+                Assert.Equal(3, main.cfg.Base.GetSource(100).GetEvent(1).Priority);
+
+                ClickNode(main, "200", "Events", "1");
+                ClickNode(main, "200");
+                Ui.Answer(f =>
+                {
+                    AddOtherId((OtherIds)f, "201");
+                    return Ui.Press(f, "OK");
+                });
+                Ui.Get<Button>(main, "edit_other_ids").PerformClick();
+                Ui.Pump();
+                ClickNode(main, "200", "Events", "1");
+                Assert.Equal("200, 201", Ui.Get<TextBox>(main, "tEventSourceId").Text);
+                Ui.Get<TextBox>(main, "tEventPriority").Text = "4";
+                Ui.Get<Button>(main, "tEventUpdate").PerformClick();
+                Ui.Pump();
+                Assert.Equal(4, main.cfg.Base.GetSource(200).GetEvent(1).Priority);
+                Assert.Null(main.cfg.Base.GetSource(200).GetEvent(0));
             });
         }
 

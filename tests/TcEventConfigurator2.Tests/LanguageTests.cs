@@ -14,16 +14,20 @@ namespace TcEventConfigurator2.Tests
     public class LanguageTests
     {
         [Fact]
-        public void GermanRestartsTheProgramWithoutTheWizardOnTheSameFile()
+        public void GermanSavesAndRestartsTheProgramWithoutTheWizardOnTheSameFile()
         {
             string file = Edit.SavedConfiguration("language-restart.xml");
             Ui.Run(() => WithCultures(() =>
             {
                 Ui.ResetRegistry();
                 Main1 main = Ui.Start("nowiz", file);
+                Edit.AddSource(main, "Valve", "Ventil");
+                Ui.Shown.Clear();
+                Ui.Click("Yes");
                 Ui.Click("Yes");
                 string[] args = Restarted(file, () => Ui.Menu(main, "germanToolStripMenuItem"));
                 Assert.Equal("The program must be restarted to change the language. Restart now?", Ui.Shown[0]);
+                Assert.Contains("Ventil", File.ReadAllText(file));
                 Assert.Equal("1031", Key().GetValue("Language"));
                 Assert.True(main.IsDisposed || !main.Visible);
                 Assert.Equal(new[] { "nowiz", file }, args);

@@ -172,13 +172,39 @@ namespace TcEventConfigurator2.Tests
                 Assert.Equal("0", Edit.Counts(main)[0]);
                 Assert.Contains("Ventil", File.ReadAllText(file));
 
-                Edit.AddSource(main, "Valve", "Ventil");
+                Edit.AddSource(main, "Gate", "Tor");
                 Ui.Click("Cancel");
                 Ui.Menu(main, "mExit");
                 Assert.True(main.Visible);
-                Ui.Click("No");
+                string exit = Ui.TempFile("unsaved-exit.xml");
+                File.Delete(exit);
+                Ui.Click("Yes");
+                Ui.Answer(f => Ui.FileDialog(f, exit));
                 Ui.Menu(main, "mExit");
+                Assert.Contains("Tor", File.ReadAllText(exit));
                 Assert.True(main.IsDisposed || !main.Visible);
+            });
+        }
+
+        [Fact]
+        public void YesWithACancelledSaveDialogCancelsAndALaterSaveAsOnlySaves()
+        {
+            string file = Ui.TempFile("cancelled.xml");
+            File.Delete(file);
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz");
+                Edit.AddSource(main, "Valve", "Ventil");
+                Ui.Click("Yes");
+                Ui.Menu(main, "mNew");
+                Assert.Equal("1", Edit.Counts(main)[0]);
+
+                Ui.Answer(f => Ui.FileDialog(f, file));
+                Ui.Click("No");
+                Ui.Menu(main, "mSaveAs");
+                Assert.Contains("Ventil", File.ReadAllText(file));
+                Assert.Equal("1", Edit.Counts(main)[0]);
             });
         }
     }

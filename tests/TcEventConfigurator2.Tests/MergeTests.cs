@@ -114,6 +114,13 @@ namespace TcEventConfigurator2.Tests
 
                 Assert.Equal(2, Edit.Tree(main).Nodes[0].Nodes.Count);
                 Assert.True(main.Enabled);
+
+                Assert.Equal(new[] { "2", "5", "2" }, Edit.Counts(main));
+                Ui.Get<ToolStripMenuItem>(main, "mFile").ShowDropDown();
+                Ui.Click("No");                 // activate
+                Ui.Menu(main, "mSave");
+                Ui.Get<ToolStripMenuItem>(main, "mFile").HideDropDown();
+                Assert.Contains("Leck", File.ReadAllText(Ui.TempFile("merge-a.xml")));
             });
         }
 
@@ -131,6 +138,7 @@ namespace TcEventConfigurator2.Tests
                 Assert.Equal("Stalled", Msg(main, 100, 3, 1033));
                 Assert.Equal(2, Source(main, 200).EventCount);
 
+                Ui.Click("No");                 // save the merged configuration
                 Ui.Menu(main, "mNew");
                 Ui.Call(main, "menuOpen_Click", FileA(), EventArgs.Empty);
                 Ui.Pump();
@@ -142,6 +150,7 @@ namespace TcEventConfigurator2.Tests
                 Assert.Equal("Blocked", Msg(main, 100, 3, 1033));
                 Assert.Equal(0, Source(main, 100).GetEvent(1).DocLinkCount);
 
+                Ui.Click("No");                 // save the merged configuration
                 Ui.Menu(main, "mNew");
                 Ui.Call(main, "menuOpen_Click", FileA(), EventArgs.Empty);
                 Ui.Pump();

@@ -66,6 +66,31 @@ namespace TcEventConfigurator2.Tests
         }
 
         [Fact]
+        public void AtStartWithAFileTheWizardListsItsSourcesAndRefusesTheirIds()
+        {
+            string file = Edit.SavedConfiguration("wizard-start.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                int[] listed = null;
+                Ui.Answer(f =>
+                {
+                    listed = ((Wizard)f).SourceIDs.Cast<int>().ToArray();
+                    Next(f);
+                    Ui.Get<RadioButton>(f, "new_source").Checked = true;
+                    ((Wizard)f).SourceId.Text = "200";
+                    Next(f);
+                    return Ui.Press(f, "Cancel");
+                });
+                Main1 main = Ui.Start(file);
+                Assert.Equal(new[] { 100, 200 }, listed);
+                Assert.EndsWith("This source ID is already in use.", Ui.Shown[1]);
+                Assert.Equal(new[] { "2", "2", "1" }, Edit.Counts(main));
+                Assert.True(main.Enabled);
+            });
+        }
+
+        [Fact]
         public void EachPageCheckGivesItsMessageAndKeepsTheWizardOpen()
         {
             string file = Edit.SavedConfiguration("wizard-checks.xml");
