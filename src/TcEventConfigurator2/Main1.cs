@@ -2323,16 +2323,21 @@ namespace TcEventConfigurator2
 
             if (cm != null)
             {
-				refreshGrid(cm);
+				refreshGrid(dataGridName, cm);
 			}
 		}
 
 		/// <summary>
 		/// Mono's DataGrid moves to the first row of a list that was empty before it has read the
 		/// new rows, and throws; the second Refresh finds the position set and reads the rows.
+		/// Mono's DataGrid also redraws after a Refresh only when the number of rows changed, and
+		/// when the Refresh moves its current cell it starts editing the cell, whose text box takes
+		/// the focus even when the grid did not have it: the focus goes back, and the buttons that
+		/// the grid's CurrentCellChanged set meanwhile follow it again.
 		/// </summary>
-		private void refreshGrid(CurrencyManager cm)
+		private void refreshGrid(DataGrid grid, CurrencyManager cm)
 		{
+			Control active = ActiveControl;
 			try
 			{
 				cm.Refresh();
@@ -2340,6 +2345,12 @@ namespace TcEventConfigurator2
 			catch (IndexOutOfRangeException)
 			{
 				cm.Refresh();
+			}
+			grid.Invalidate();
+			if(active != null && !active.ContainsFocus)
+			{
+				active.Focus();
+				updateButtons();
 			}
 		}
 
@@ -2533,7 +2544,7 @@ namespace TcEventConfigurator2
 			CurrencyManager cm = (CurrencyManager) dataGridMessage.BindingContext[messageList];
             if (cm != null)
             {
-				refreshGrid(cm);
+				refreshGrid(dataGridMessage, cm);
 			}
 		}
 
@@ -2718,7 +2729,7 @@ namespace TcEventConfigurator2
 			CurrencyManager cm = (CurrencyManager) dataGridDok.BindingContext[dokList];
             if (cm != null)
             {
-				refreshGrid(cm);
+				refreshGrid(dataGridDok, cm);
 			}
 		}
 

@@ -358,11 +358,13 @@ namespace AxTCEVENTCONFIGLib
 
         /// <summary>
         /// Builds the tree anew from the configuration, keeping the expanded nodes and the selected
-        /// node (or the nearest node above it) that still exist. SelChanged is not raised.
+        /// node (or the nearest node above it) that still exist. SelChanged is raised only when the
+        /// selection moved to a node above, as a tree view reports the loss of its selected node.
         /// </summary>
         private void Rebuild()
         {
             List<EvtCfgEditorNode> selectedPath = new List<EvtCfgEditorNode>();
+            EvtCfgEditorNode moved = null;
             for (TreeNode n = tree.SelectedNode; n != null; n = n.Parent)
                 selectedPath.Add((EvtCfgEditorNode)n.Tag);
 
@@ -389,6 +391,8 @@ namespace AxTCEVENTCONFIGLib
                     if (nodes.TryGetValue(key, out node))
                     {
                         tree.SelectedNode = node;
+                        if (key != selectedPath[0])
+                            moved = key;
                         break;
                     }
                 }
@@ -399,6 +403,8 @@ namespace AxTCEVENTCONFIGLib
                 rebuilding = false;
                 quiet--;
             }
+            if (moved != null)
+                RaiseSelChanged(moved);
         }
 
         private void tree_AfterExpand(object sender, TreeViewEventArgs e)
@@ -462,9 +468,9 @@ namespace AxTCEVENTCONFIGLib
 
         /// <summary>
         /// Reports a selection the user made with the mouse or the keyboard. Selections the control
-        /// makes itself are reported by SelectItem, or not at all when the tree is rebuilt, and
-        /// neither is one the tree view makes on its own (Action Unknown). Mono reports the action
-        /// in BeforeSelect only, so that one is used when AfterSelect has none.
+        /// makes itself are reported by SelectItem, or by Rebuild when the selected node is gone,
+        /// and one the tree view makes on its own (Action Unknown) is not reported. Mono reports
+        /// the action in BeforeSelect only, so that one is used when AfterSelect has none.
         /// </summary>
         private void tree_AfterSelect(object sender, TreeViewEventArgs e)
         {

@@ -224,6 +224,28 @@ namespace TcEventConfigurator2.Tests
             });
         }
 
+        [Fact]
+        public void DeletingTheSelectedEventShowsTheEventListThatIsSelectedThen()
+        {
+            string file = Edit.SavedConfiguration("delevent.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EvtCfgSource motor = Source(main, 100).Base;
+                SelectInTree(main, motor.GetEvent(1), EVTCFGEDITOR_ITEMTYPES.ITEM_EVENT);
+                DeleteWithTheTreeFocused(main);
+                Assert.Equal(new EvtCfgEditorNode(motor, EVTCFGEDITOR_ITEMTYPES.ITEM_EVENT_LIST, 0), Selected(main));
+                Assert.True(Ui.Get<Panel>(main, "panel_eventlist").Visible);
+                Assert.False(Ui.Get<Panel>(main, "panel_event").Visible);
+                Assert.Equal(new[] { "2", "1", "0" }, Edit.Counts(main));
+
+                DeleteWithTheTreeFocused(main);
+                Assert.Empty(Ui.Shown);
+                Assert.Equal(new[] { "2", "1", "0" }, Edit.Counts(main));
+            });
+        }
+
         /// <summary>
         /// Source 100 with four names and event 1 with four messages and doc link "manual" with four
         /// URLs (1033, 1031, 1036, 1040); source 200 with one name and event 1 with one message and

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -171,6 +172,26 @@ namespace TcEventConfigurator2.Tests
                 ClickNode(main, "100", "Events", "1", "Doc links", "manual", "1033");
                 Assert.True(Shows(main, "panel_doklink"));
                 Assert.Equal(new[] { "2", "2", "1" }, Edit.Counts(main));
+            });
+        }
+
+        [Fact]
+        public void AGridDrawsTheNewRowsWhenTheirNumberStaysTheSame()
+        {
+            string file = Edit.SavedConfiguration("samecount.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                ClickNode(main, "100", "Events", "1");
+                Edit.AddEventWithMessages(main, "Cold", "Kalt");
+                DataGrid grid = Ui.Get<DataGrid>(main, "dataGridMessage");
+                Rectangle redrawn = Rectangle.Empty;
+                grid.Invalidated += (s, e) => redrawn = Rectangle.Union(redrawn, e.InvalidRect);
+
+                ClickNode(main, "100", "Events", "1");
+                Assert.Equal(new[] { "Hot", "Heiß" }, main.messageList.Cast<NameRow>().Select(r => r.Name));
+                Assert.True(redrawn.Contains(Rectangle.Union(grid.GetCellBounds(0, 1), grid.GetCellBounds(1, 1))));
             });
         }
 
