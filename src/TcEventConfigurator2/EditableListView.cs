@@ -15,7 +15,7 @@ namespace TcEventConfigurator2
     /// ListView in Details view whose cells are edited through one TextBox laid over the chosen
     /// subitem. Column 0 holds the event id and is never edited; language columns start at index 1.
     /// </summary>
-    public class EditableListView : ListView
+    public class EditableListView : ListView, IMessageFilter
     {
         [DllImport("User32.dll", EntryPoint = "HideCaret")]
         extern static int HideCaret(IntPtr hWnd);
@@ -233,6 +233,8 @@ namespace TcEventConfigurator2
             IdE = -1;
 
             FullRowSelect = false;
+            // Mono's list starts its own label editor on a press on a selected row's id, a press
+            // that WndProc keeps from the list on Windows.
             LabelEdit = false;
             View = View.Details;
             MultiSelect = true;
@@ -273,6 +275,17 @@ namespace TcEventConfigurator2
             this.disable_scroll = false;
 
             init();
+
+            // Mono's ListView draws its rows in an inner control that it keeps above every control
+            // added to the list, so there the box goes into that control, which lies at the list's
+            // origin.
+            this.rowsControl = this;
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                this.rowsControl = (Control)typeof(ListView).GetField("item_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);
+                this.VisibleChanged += new EventHandler(EditableListView_VisibleChanged);
+                Application.AddMessageFilter(this);
+            }
         }
 
         private void editBox_GotFocus(object sender, EventArgs e)
@@ -475,6 +488,35 @@ namespace TcEventConfigurator2
         }
 
         private bool monoPress;
+
+        /// <summary>
+        /// Mono orders the header and rows controls of its ListView only when it lays them out
+        /// while shown. Laid out while hidden, as the list is filled before its panel shows, the
+        /// rows cover the header, so the list is laid out again when it shows.
+        /// </summary>
+        private void EditableListView_VisibleChanged(object sender, EventArgs e)
+        {
+            if (this.Visible)
+            {
+                this.BeginUpdate();
+                this.EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Under Mono the right press on the rows reaches Mono's list, which changes the selection
+        /// and clears it on the release, after the menu. It is taken here before the list gets it
+        /// and handed to WndProc, which shows the menu as it does on Windows.
+        /// </summary>
+        public bool PreFilterMessage(ref System.Windows.Forms.Message m)
+        {
+            if (m.Msg == 0x0204 && Control.FromHandle(m.HWnd) == this.rowsControl)
+            {
+                this.WndProc(ref m);
+                return true;
+            }
+            return false;
+        }
 
         private void EditableListView_GotFocus(object sender, EventArgs e)
         {
@@ -873,7 +915,7 @@ namespace TcEventConfigurator2
         {
             // Any resize closes the editor through the same path as losing focus, which commits
             // the text.
-            if (this.Controls.Contains(this.editBox))
+            if (this.rowsControl.Controls.Contains(this.editBox))
             {
                 this.editBox_LostFocus(new object(), new EventArgs());
             }
@@ -993,9 +1035,9 @@ namespace TcEventConfigurator2
                 this.editBox.Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
                 this.editBox.Location = new System.Drawing.Point(this.sItemSub.Bounds.X, this.sItemSub.Bounds.Y);
                 this.editBox.Text = this.sItemSub.Text;
-                // The box must be a child of the list so that Bounds coordinates, which are
-                // client-relative, place it over the cell.
-                this.Controls.Add(this.editBox);
+                // The box must be a child of the list, or of its rows control, so that Bounds
+                // coordinates, which are client-relative, place it over the cell.
+                this.rowsControl.Controls.Add(this.editBox);
                 this.editBox.BringToFront();
                 this.editBox.Focus();
                 this.editBox.Show();
@@ -1251,11 +1293,14 @@ namespace TcEventConfigurator2
                 {
                     this.components.Dispose();
                 }
+                Application.RemoveMessageFilter(this);
             }
             base.Dispose(disposing);
         }
 
         private TextBox editBox;
+        /// <summary>The list itself, or under Mono the inner control that draws its rows.</summary>
+        private Control rowsControl;
         private ListViewItem sItem;
         private ListViewItem.ListViewSubItem sItemSub;
     }

@@ -1071,7 +1071,6 @@ namespace TcEventConfigurator2
 			resources.ApplyResources(this.listView1, "listView1");
 			this.listView1.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
 			this.listView1.HideSelection = false;
-			this.listView1.LabelEdit = true;
 			this.listView1.Name = "listView1";
 			this.toolTip1.SetToolTip(this.listView1, resources.GetString("listView1.ToolTip"));
 			this.listView1.UseCompatibleStateImageBehavior = false;

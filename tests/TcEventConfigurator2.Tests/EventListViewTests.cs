@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -69,6 +70,27 @@ namespace TcEventConfigurator2.Tests
             Ui.Call(list.ContextMenu, "OnPopup", EventArgs.Empty);
             list.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == item).PerformClick();
             Ui.Pump();
+        }
+
+        /// <summary>A right press on the cell with the mouse; the menu it opens gets the keys.</summary>
+        static void RightPress(EditableListView list, string evt, string lang, string keys)
+        {
+            Rectangle r = list.Items[evt].SubItems[list.columns.IndexOf(lang)].Bounds;
+            EventHandler answer = (s, e) => System.Diagnostics.Process.Start("xdotool", "key " + keys);
+            list.ContextMenu.Popup += answer;
+            Ui.Mouse(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2), 3);
+            list.ContextMenu.Popup -= answer;
+        }
+
+        /// <summary>The colour on the screen at the point of the control.</summary>
+        static Color Pixel(Control c, Point p)
+        {
+            using (Bitmap b = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(b))
+            {
+                g.CopyFromScreen(c.PointToScreen(p), Point.Empty, new Size(1, 1));
+                return b.GetPixel(0, 0);
+            }
         }
 
         [Fact]
@@ -232,6 +254,63 @@ namespace TcEventConfigurator2.Tests
                 ContextMenu(list, "Select All");
                 Ui.Call(list, "OnKeyUp", new KeyEventArgs(Keys.Delete));
                 Ui.Pump();
+                Assert.Empty(list.Items);
+                Assert.Equal(0, main.cfg.GetSourceBase(100).EventCount);
+            });
+        }
+
+        [Fact]
+        public void APressOnAMessageShowsTheHighlightOverTheCell()
+        {
+            string file = Orders("listshown.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                // Right of the text, where only the highlight box covers the row.
+                Rectangle r = list.Items["2"].SubItems[list.columns.IndexOf("1031")].Bounds;
+                Point p = new Point(r.Right - 4, r.Y + r.Height / 2);
+                Ui.Mouse(list, p, 1);
+                Assert.Equal(SystemColors.Highlight.ToArgb(), Pixel(list, p).ToArgb());
+            });
+        }
+
+        [Fact]
+        public void PressesOnAnIdOpenNoEditor()
+        {
+            string file = Orders("listid.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                // On the id's text, where a press on a selected row could start a label editor.
+                Rectangle r = list.Items["2"].SubItems[0].Bounds;
+                Point p = new Point(r.X + 4, r.Y + r.Height / 2);
+                Ui.Mouse(list, p, 1);
+                Ui.Mouse(list, p, 1);
+                Ui.Key("x 7 Return");
+                Assert.Equal(new[] { "1", "2", "3" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+            });
+        }
+
+        [Fact]
+        public void SelectAllThenDeleteSelectedFromTheMenuDeleteEveryEvent()
+        {
+            string file = Orders("listmenu.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                EditableListView list = ShowEventList(main);
+
+                // The third entry is Select All, the last Delete Selected Events.
+                RightPress(list, "2", "1031", "Down Down Down Return");
+                Assert.Equal(3, list.SelectedItems.Count);
+                RightPress(list, "2", "1031", "Up Return");
                 Assert.Empty(list.Items);
                 Assert.Equal(0, main.cfg.GetSourceBase(100).EventCount);
             });

@@ -105,7 +105,20 @@ namespace TcEventConfigurator2.Tests
         /// not in DoEvents.</summary>
         public static void Key(string keys)
         {
-            System.Diagnostics.Process.Start("xdotool", "key " + keys).WaitForExit();
+            Xdotool("key " + keys);
+        }
+
+        /// <summary>Clicks the mouse button (1 left, 3 right) at the point of the control and runs a
+        /// message loop as Key does.</summary>
+        public static void Mouse(Control c, System.Drawing.Point p, int button)
+        {
+            p = c.PointToScreen(p);
+            Xdotool("mousemove " + p.X + " " + p.Y + " click " + button);
+        }
+
+        static void Xdotool(string command)
+        {
+            System.Diagnostics.Process.Start("xdotool", command).WaitForExit();
             ApplicationContext loop = new ApplicationContext();
             using (System.Windows.Forms.Timer stop = new System.Windows.Forms.Timer { Interval = 500 })
             {
