@@ -3953,8 +3953,8 @@ namespace TcEventConfigurator2
 		#region misc
 		/// <summary>
 		/// Yes starts a save and returns Continue, and the caller must then defer its own action
-		/// through aftersave; Cancel when no save started. No returns NoChange, so the caller goes on and the changes are
-		/// dropped.
+		/// through aftersave; Cancel when no save started. No returns NoChange, so the caller goes
+		/// on and the changes are dropped.
 		/// </summary>
 		private CheckChangeOptions CheckChanged()
 		{
