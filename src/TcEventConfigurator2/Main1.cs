@@ -41,6 +41,9 @@ namespace TcEventConfigurator2
 		// event id of the last selected event
 		private int lastEventId;
 
+		// source id of the last selected event
+		private int lastSourceId;
+
 		// Event and parser objects. Activate may run before an open or save has set the parser.
 		private TCEVENTCONFIGLib.EvtCfgParser Parser = new TCEVENTCONFIGLib.EvtCfgParser();
 
@@ -1961,7 +1964,7 @@ namespace TcEventConfigurator2
                 // When another event is chosen and committing a pending message-cell edit returns
                 // true, the same selection is issued again at the end of this handler. The user
                 // then still lands on the event that was clicked.
-                if (messageList.EventId != evt.Id && dataGridMessage.save_current_cell())
+                if ((messageList.EventId != evt.Id || lastSourceId != src.Id) && dataGridMessage.save_current_cell())
                 {
 					goto_e = e;
 				}
@@ -1980,7 +1983,7 @@ namespace TcEventConfigurator2
             // && binds tighter than ||. The prompt appears when the event panel has unsaved edits
             // and either a different event or a non-event item is selected. Selecting the current
             // event again keeps the edits without asking.
-            if (EventChanged && (evt != null && messageList.EventId != evt.Id || !(e.newItem as TCEVENTCONFIGLib.IEvtCfgEvent != null)))
+            if (EventChanged && (evt != null && (messageList.EventId != evt.Id || lastSourceId != nameList.SourceId) || !(e.newItem as TCEVENTCONFIGLib.IEvtCfgEvent != null)))
             {
                 if (MessageBox.Show(LocRM.GetString("war_changed"), LocRM.GetString("savechanges"), MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
@@ -2013,7 +2016,7 @@ namespace TcEventConfigurator2
 				TCEVENTCONFIGLib.EvtCfgSource src = evt.Parent as TCEVENTCONFIGLib.EvtCfgSource;
 				// The event panel is reloaded only when the event changes, so moving between the
 				// messages of one event keeps its fields.
-				if(messageList.EventId != evt.Id)
+				if(messageList.EventId != evt.Id || lastSourceId != src.Id)
 				{
 					updateEventList(evt.Id, src.Id);
 				}
@@ -2050,7 +2053,7 @@ namespace TcEventConfigurator2
 			else if(e.newItem as TCEVENTCONFIGLib.IEvtCfgDocLink != null)
 			{				
 				TCEVENTCONFIGLib.EvtCfgSource src = evt.Parent as TCEVENTCONFIGLib.EvtCfgSource;
-				if(messageList.EventId != evt.Id)
+				if(messageList.EventId != evt.Id || lastSourceId != src.Id)
 				{
 					updateEventList(evt.Id, src.Id);
 				}
@@ -2197,6 +2200,7 @@ namespace TcEventConfigurator2
 			// Remembers the id the panel was loaded with. tEventUpdate_Click uses it to find the
 			// event even after the id field has been edited.
 			lastEventId = evt.Id;
+			lastSourceId = SourceId;
 			// Any positive MustConfirm counts as required. Saving writes back 1 or 0.
 			if(evt.MustConfirm > 0)
 			{

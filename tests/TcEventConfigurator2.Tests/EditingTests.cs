@@ -435,6 +435,31 @@ namespace TcEventConfigurator2.Tests
             });
         }
 
+        /// <summary>Event 1 of another source, directly or after its source node, is another event.</summary>
+        [Fact]
+        public void TheSameEventIdInAnotherSourceLoadsThePanelAndAsks()
+        {
+            string file = Edit.SavedConfiguration("sameid.xml");
+            Ui.Run(() =>
+            {
+                Ui.ResetRegistry();
+                Main1 main = Ui.Start("nowiz", file);
+                Func<string> panel = () => Ui.Get<TextBox>(main, "tEventSourceId").Text + " " + Ui.Get<TextBox>(main, "tEventPriority").Text;
+                ClickNode(main, "100", "Events", "1");
+                ClickNode(main, "200", "Events", "1");
+                Assert.Equal("200 0", panel());
+                ClickNode(main, "100");
+                ClickNode(main, "100", "Events", "1");
+                Assert.Equal("100 3", panel());
+                Ui.Get<TextBox>(main, "tEventPriority").Text = "8";
+                Ui.Shown.Clear();
+                Ui.Click("No");
+                ClickNode(main, "200", "Events", "1");
+                Assert.Equal(new[] { "The event has been changed. Do you want to apply the changes?" }, Ui.Shown);
+                Assert.Equal("200 0", panel());
+            });
+        }
+
         static void AddOtherId(OtherIds o, string id)
         {
             o.addtext.Text = id;
