@@ -43,7 +43,7 @@ namespace EF
 			if(seperator.Length==0){ret.Add(text); return ret;}
 			int pos=0;
 			int prev=0;
-			while((pos=text.IndexOf(seperator,pos+1))!=-1)
+			while((pos=text.IndexOf(seperator,prev))!=-1)
 			{
 				string tmp=text.Substring(prev,pos-prev);
 				if (tmp.Length>0)
@@ -186,8 +186,11 @@ namespace EF
                 name=erg;
             }else
             {
-                returnvalue=funcdef[0].ToString();
-                name=funcdef[1].ToString();
+                // The last word is the name and the words before it the return type, e.g.
+                // "unsigned int f(" gives "unsigned int" and "f".
+                name=funcdef[funcdef.Count-1].ToString();
+                funcdef.RemoveAt(funcdef.Count-1);
+                returnvalue=EF.func.implode(" ",funcdef);
             }
             
             // get args

@@ -366,11 +366,12 @@ namespace TcEventConfigurator2
                         }
                     }
 
-                    // With no cell chosen, the first language column (subitem 1) is used. There
-                    // must be at least one language column, or SubItems[1] throws.
+                    // With no cell chosen, or a cell of another row, the first language column
+                    // (subitem 1) is used. There must be at least one language column, or
+                    // SubItems[1] throws.
                     if ((this.sItem != null
                         && this.sItemSub == null)
-                        || i1 == 255)
+                        || (this.sItemSub != null && i1 == this.sItem.SubItems.Count))
                     {
                         this.sItemSub = this.sItem.SubItems[1];
                     }
@@ -626,6 +627,7 @@ namespace TcEventConfigurator2
 					Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_alreadyadded"));
 				}
             }
+            lid.Dispose();
         }
 
         private void EditableListView_KeyUp(object sender, KeyEventArgs e)
@@ -1005,7 +1007,7 @@ namespace TcEventConfigurator2
                 if (p < si.nPos || p > si.nPos + si.nPage)
                 {
                     this.disable_scroll = true;
-                    SendMessage(this.Handle, WM_HSCROLL, SB_PAGELEFT, 0);
+                    SendMessage(this.Handle, WM_HSCROLL, SB_LEFT, 0);
                     for (int a = 0; a < si.nMax / si.nPage; a++)
                     {
                         si.cbSize = Marshal.SizeOf(si);
@@ -1031,7 +1033,8 @@ namespace TcEventConfigurator2
                 }
                 this.editBox.Width = this.Columns[i].Width;
                 this.editBox.Height = this.sItem.Bounds.Height;
-                this.editBox.Font = new System.Drawing.Font(this.editBox.Font.Name, 8);
+                if (this.editBox.Font.Size != 8)
+                    this.editBox.Font = new System.Drawing.Font(this.editBox.Font.Name, 8);
                 this.editBox.Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
                 this.editBox.Location = new System.Drawing.Point(this.sItemSub.Bounds.X, this.sItemSub.Bounds.Y);
                 this.editBox.Text = this.sItemSub.Text;
@@ -1110,9 +1113,8 @@ namespace TcEventConfigurator2
                 li.UseItemStyleForSubItems = false;
                 this.Items.Add(li);
                 this.rows.Add(li.Name);
-                // A new row gets ri = 0, which points at the first item. It is not the appended
-                // row unless the list was empty.
-                ri = 0;
+                // The new row is the appended one, the last item.
+                ri = this.Items.Count - 1;
             }
             else
             {
@@ -1186,6 +1188,7 @@ namespace TcEventConfigurator2
                 if (delit)
                 {
                     this.Items.RemoveAt(ri);
+                    this.rows.RemoveAt(ri);
                 }
             }
         }

@@ -121,8 +121,7 @@ namespace TcEventConfigurator2
 
 
         /// <summary>
-        /// Never reset between calls, so closing the window without a button returns the previous
-        /// choice, or the enum's zero value on first use.
+        /// Reset by DoModal, so closing the window without a button returns None.
         /// </summary>
         protected MergeAction result;
 
@@ -167,6 +166,7 @@ namespace TcEventConfigurator2
         {
             this.Message = Message;
             this.AllowedActions = allowActions;
+            this.result = MergeAction.None;
             this.ShowDialog();
             return this.Result;
         }

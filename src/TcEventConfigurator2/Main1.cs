@@ -4279,7 +4279,7 @@ namespace TcEventConfigurator2
 							// text "URL".
 							lnk.set_Link(dokList.lastLangId+1, "URL");
 
-							int goto_row = dokList.lastLangId;
+							int goto_row = dokList.lastLangId+1;
 							if(goto_row == -1)
 							{
 								goto_row = 0;

@@ -81,13 +81,24 @@ namespace TcEventConfigurator2
 		{
 			if (otherlist.SelectedIndex>=0)
 			{
-				otherlist.Items.RemoveAt(otherlist.SelectedIndex);
+				int index=otherlist.SelectedIndex;
+				object removed=otherlist.SelectedItem;
+				otherlist.Items.RemoveAt(index);
 				ArrayList al=new ArrayList();
 				for (int i=0;i<otherlist.Items.Count;i++)
 				{
 					al.Add(otherlist.Items[i]);
 				}
-				Source.OtherIDs = (int[])al.ToArray(typeof(int));
+				try
+				{
+					Source.OtherIDs = (int[])al.ToArray(typeof(int));
+				}
+				catch(Exception)
+				{
+					// Puts the id back when Source rejects the new array, as add_Click does.
+					otherlist.Items.Insert(index,removed);
+					ErrorMessageHandler.Show(LocRM.GetString("err_sourceinuse"));
+				}
 				if (otherlist.Items.Count>0)
 				{
 					otherlist.SelectedIndex=0;

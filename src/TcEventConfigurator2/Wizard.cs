@@ -1084,14 +1084,15 @@ namespace TcEventConfigurator2
         private void select_source_CheckedChanged(object sender, EventArgs e)
         {
             // An existing source starts from MaxEventid and needs no source names. A new source
-            // starts at event 1 and needs a source name for each language.
+            // starts at event 1 and needs a source name for each language, so the message page
+            // is built again.
             if (select_source.Checked)
             {
                 SourceList.Enabled = true;
                 SourceId.Enabled = false;
                 EnableSourcename = false;
 		        eventid.Text = MaxEventid.ToString();
-
+                FieldsCreated = false;
             }
             else
             {
@@ -1099,6 +1100,7 @@ namespace TcEventConfigurator2
                 SourceId.Enabled = true;
                 EnableSourcename = true;
                 eventid.Text = "1";
+                FieldsCreated = false;
             }
         }
 

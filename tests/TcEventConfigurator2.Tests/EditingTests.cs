@@ -370,6 +370,25 @@ namespace TcEventConfigurator2.Tests
 
                 Ui.Menu(main, "mAddSource");
                 Assert.Equal("302", Selected(main));
+
+                // Once 301 is the id of a source, the source refuses an array that keeps 301: the
+                // removed id goes back into the list.
+                ClickNode(main, "100");
+                int[] listed = null;
+                Ui.Answer(f =>
+                {
+                    OtherIds o = (OtherIds)f;
+                    AddOtherId(o, "400");
+                    main.cfg.Base.GetSource(302).Id = 301;
+                    Ui.Click("OK");
+                    Ui.Press(o, "Remove");
+                    listed = o.otherlist.Items.Cast<int>().ToArray();
+                    return Ui.Press(o, "OK");
+                });
+                Ui.Get<Button>(main, "edit_other_ids").PerformClick();
+                Ui.Pump();
+                Assert.Equal(new[] { 301, 400 }, listed);
+                Assert.Equal(new[] { 301, 400 }, main.cfg.Base.GetSource(100).OtherIDs);
             });
         }
 

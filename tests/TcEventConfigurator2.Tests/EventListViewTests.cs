@@ -178,6 +178,12 @@ namespace TcEventConfigurator2.Tests
                 Press(list, "1", "");
                 Assert.False(EditBox(list).Visible);
                 Assert.Equal(new[] { "1" }, list.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+
+                // Enter with another row selected opens that row's first message.
+                list.Items["1"].Selected = false;
+                list.Items["2"].Selected = true;
+                Ui.Call(list, "WndProc", Message.Create(list.Handle, 0x0100, (IntPtr)13, IntPtr.Zero));
+                Assert.Equal("Cold", EditBox(list).Text);
             });
         }
 
@@ -190,6 +196,7 @@ namespace TcEventConfigurator2.Tests
                 Ui.ResetRegistry();
                 Main1 main = Ui.Start("nowiz", file);
                 EditableListView list = ShowEventList(main);
+                list.updateRow(new TCEVENTCONFIGLib.EvtCfgEventClass { Id = 9 });
                 ContextMenu(list, "New Event");
                 Assert.Equal(new[] { "1", "2", "3", "4" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Assert.NotNull(main.cfg.GetSourceBase(100).GetEvent(4));

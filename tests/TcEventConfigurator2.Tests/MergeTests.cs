@@ -91,7 +91,7 @@ namespace TcEventConfigurator2.Tests
                     Ui.Click("Merge");          // source 100
                     Ui.Click("Merge");          // event 1 of source 100
                     Ui.Click("Skip");           // its English message
-                    Ui.Click("Skip");           // event 3 of source 100
+                    Ui.Answer(f => { f.Close(); return true; });   // event 3, closed with the close box
                 });
                 Assert.Equal(4, Asked());
 

@@ -62,6 +62,30 @@ namespace TcEventConfigurator2.Tests
                 Assert.Contains(Ui.Shown, s => s.EndsWith("This event ID is already in use."));
                 Assert.Equal(new[] { "2", "3", "1" }, Edit.Counts(main));
                 Assert.Equal(new[] { "1033: Dry" }, Texts(Source(main, "200").Nodes[1].Nodes[0].Nodes[0]));
+
+                // A message typed for an existing source, then back to a new source: the message
+                // page is built again with the new source's names.
+                Ui.Answer(f =>
+                {
+                    Next(f);
+                    ((Wizard)f).SourceList.SelectedIndex = 0;
+                    Next(f);
+                    Next(f);
+                    Fill(f, new[] { "Warm" }, new string[1]);
+                    Ui.Call(Ui.Get<TextBox[]>(f, "MessageArr")[0], "OnKeyDown", new KeyEventArgs(Keys.W));
+                    Ui.Get<Button>(f, "m_backButton").PerformClick();
+                    Ui.Get<Button>(f, "m_backButton").PerformClick();
+                    Ui.Get<RadioButton>(f, "new_source").Checked = true;
+                    ((Wizard)f).SourceId.Text = "300";
+                    Next(f);
+                    Next(f);
+                    Fill(f, new[] { "Warm" }, new[] { "Fan" });
+                    Next(f);
+                    return f.DialogResult == DialogResult.OK;
+                });
+                Ui.Menu(main, "mWizard");
+                Assert.Equal("Fan", main.cfg.Base.GetSource(300).get_Name(1033));
+                Assert.Equal("Warm", main.cfg.Base.GetSource(300).GetEvent(1).get_MsgString(1033));
             });
         }
 

@@ -50,10 +50,13 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         }
 
         /// <summary>
-        /// Equality means the same name and the same event Id, not the same COM object.
+        /// Equality means the same name and the same event Id, not the same COM object. Null or
+        /// another type is not equal.
         /// </summary>
         public override bool Equals(object obj)
         {
+            if (!(obj is EvtCfgDocLinkNET))
+                return false;
             return CompareTo(obj) == 0;
         }
 

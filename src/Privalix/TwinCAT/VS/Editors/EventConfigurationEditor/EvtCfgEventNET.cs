@@ -351,9 +351,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                // The wrapper is always built, so the EnumDocLinks loop only ends when the
-                // component throws.
-                return new EvtCfgDocLinkNET(this, _evt.GetFirstDocLink(), false);
+                EvtCfgDocLink doc = _evt.GetFirstDocLink();
+                return doc == null ? null : new EvtCfgDocLinkNET(this, doc, false);
             }
             catch (Exception ex)
             {
@@ -585,7 +584,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                return new EvtCfgDocLinkNET(this, _evt.GetNextDocLink(), false);
+                EvtCfgDocLink doc = _evt.GetNextDocLink();
+                return doc == null ? null : new EvtCfgDocLinkNET(this, doc, false);
             }
             catch (Exception ex)
             {

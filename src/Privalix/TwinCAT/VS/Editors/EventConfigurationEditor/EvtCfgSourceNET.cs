@@ -23,9 +23,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         /// <returns>Each loop round the handle to an event source.</returns>
         public IEnumerable<EvtCfgEventNET> EnumEvents()
         {
-            // The loop ends at the first null, and GetFirstEvent and GetNextEvent return null only
-            // when the call into the source throws, so the enumeration ends on that error and its
-            // dialog, not on a separate end marker.
+            // The loop ends at the first null, which GetFirstEvent and GetNextEvent return when the
+            // source has no further event or the call into it throws.
             for (EvtCfgEventNET evt = GetFirstEvent(); evt != null; evt = GetNextEvent())
                 yield return evt;
         }
@@ -231,9 +230,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                // The wrapper is built even when the component returns no event, so the loop in
-                // EnumEvents only sees null if this call throws.
-                return new EvtCfgEventNET(this, _src.GetFirstEvent());
+                EvtCfgEvent evt = _src.GetFirstEvent();
+                return evt == null ? null : new EvtCfgEventNET(this, evt);
             }
             catch (Exception ex)
             {
@@ -389,9 +387,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                // Like GetFirstEvent, this returns a wrapper even when no event is left; null only
-                // comes back after an exception.
-                return new EvtCfgEventNET(this, _src.GetNextEvent());
+                EvtCfgEvent evt = _src.GetNextEvent();
+                return evt == null ? null : new EvtCfgEventNET(this, evt);
             }
             catch (Exception ex)
             {

@@ -156,7 +156,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                return new EvtCfgSourceNET(this, _cfg.GetFirstSource());
+                TCEVENTCONFIGLib.EvtCfgSource src = _cfg.GetFirstSource();
+                return src == null ? null : new EvtCfgSourceNET(this, src);
             }
             catch (Exception ex)
             {
@@ -171,7 +172,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
             {
                 // GetNextSource continues the COM object's own cursor, so it only makes sense
                 // after GetFirstSource and is not safe across interleaved enumerations.
-                return new EvtCfgSourceNET(this, _cfg.GetNextSource());
+                TCEVENTCONFIGLib.EvtCfgSource src = _cfg.GetNextSource();
+                return src == null ? null : new EvtCfgSourceNET(this, src);
             }
             catch (Exception ex)
             {
@@ -181,8 +183,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         }
         public IEnumerable<EvtCfgSourceNET> EnumSources()
         {
-            // Enumeration ends at the first error or null wrapper; since each failure shows an
-            // error dialog, the end of the list may surface a message.
+            // Enumeration ends at the first error or at the end of the list (a null wrapper);
+            // since each failure shows an error dialog, the end of the list may surface a message.
             EvtCfgSourceNET src = this.GetFirstSource();
             if (src != null)
             {
@@ -218,7 +220,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         public static TCEVENTCONFIGLib.EvtCfgParser getParser(string filename)
         {
             // With no dot, LastIndexOf gives -1 and pos becomes 0, so the whole name is used as
-            // the extension. For "cfg.tce", pos is 4 and ext is "tce". Matching is case-sensitive.
+            // the extension. For "cfg.tce", pos is 4 and ext is "tce". Matching ignores case.
             int pos = filename.LastIndexOf(".");
             ++pos;
             string ext = filename.Substring(pos, filename.Length - pos);
@@ -230,8 +232,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
                 parser = enparser.GetFirst() as TCEVENTCONFIGLib.EvtCfgParser;
             }
             catch (Exception) { return null; }
-            // A null first parser makes DefFileExt throw here, outside any handler.
-            do
+            // A null first parser ends here with the error below.
+            while (parser != null)
             {
                 // DefFileExt may list several extensions separated by ";", e.g. "xml;tce" matches
                 // either.
@@ -241,7 +243,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
                 {
                     for (int j = 0; j < exts.Length; j++)
                     {
-                        if (exts[j] == ext) return parser;
+                        if (string.Equals(exts[j], ext, StringComparison.OrdinalIgnoreCase)) return parser;
                     }
                 }
                 catch (Exception)
@@ -252,9 +254,9 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
                     parser = enparser.GetNext() as TCEVENTCONFIGLib.EvtCfgParser;
                 }
                 catch (Exception) { break; }
-            } while (parser != null);
-            // Reached when no parser matches or enumeration failed midway; the error is shown and
-            // null returned.
+            }
+            // Reached when no parser matches, there is none, or enumeration failed midway; the
+            // error is shown and null returned.
             ErrorMessageHandler.Show(new Exception(string.Format(Resources.ErrorNoParserFound, ext)));
             return null;
         }
@@ -271,7 +273,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
 
             string allexts = "";
             string extstr = "";
-            do
+            while (parser != null)
             {
                 string[] exts = parser.DefFileExt.Split(new string[] { ";" }, StringSplitOptions.None);
                 // ext2 is split from the same string as exts, so the description shown in each
@@ -299,7 +301,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
                     parser = enparser.GetNext() as TCEVENTCONFIGLib.EvtCfgParser;
                 }
                 catch (Exception) { break; }
-            } while (parser != null);
+            }
             if (extstr.Length > 0)
             {
             	if (!save)
