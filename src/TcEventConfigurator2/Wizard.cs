@@ -908,8 +908,8 @@ namespace TcEventConfigurator2
         private void create_fields()
         {
 			int i, loc;
-			// Rows are rebuilt only when nothing has been typed yet. Otherwise the existing rows
-			// and their text are kept.
+			// Rows are rebuilt only when nothing has been typed yet or the kind of source has
+			// changed. Otherwise the existing rows and their text are kept.
 			if (!FieldsCreated)
 			{
                 groupBox3.Controls.Clear();
