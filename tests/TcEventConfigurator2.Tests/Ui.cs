@@ -22,6 +22,8 @@ namespace TcEventConfigurator2.Tests
         public const string KeyPath = "SOFTWARE\\Privalix\\TcEventConfig";
         static readonly Queue<Func<Form, bool>> answers = new Queue<Func<Form, bool>>();
         public static readonly List<string> Shown = new List<string>();
+        /// <summary>The dialogs whose answers run: a timer tick during an answer leaves them alone.</summary>
+        static readonly HashSet<Form> answering = new HashSet<Form>();
 
         static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
         static Thread thread;
@@ -146,7 +148,7 @@ namespace TcEventConfigurator2.Tests
 
         static void Respond()
         {
-            Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            Form modal = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !answering.Contains(f));
             if (modal == null)
                 return;
             Shown.Add(DialogText(modal));
@@ -162,8 +164,9 @@ namespace TcEventConfigurator2.Tests
             nested.Tick += (s, e) => Respond();
             nested.Start();
             bool answered;
+            answering.Add(modal);
             try { answered = answers.Dequeue()(modal); }
-            finally { nested.Dispose(); }
+            finally { nested.Dispose(); answering.Remove(modal); }
             if (!answered)
             {
                 Shown.Add("unanswered");
