@@ -4276,14 +4276,9 @@ namespace TcEventConfigurator2
 						if(lnk != null)
 						{
 							// The new URL gets the next id after lastLangId and the placeholder
-							// text "URL".
-							lnk.set_Link(dokList.lastLangId+1, "URL");
-
+							// text "URL", and the tree selects it.
 							int goto_row = dokList.lastLangId+1;
-							if(goto_row == -1)
-							{
-								goto_row = 0;
-							}
+							lnk.set_Link(goto_row, "URL");
 							axEvtCfgEditor1.SelectItem(lnk.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK_URL, goto_row);
 						}
 					}

@@ -1092,7 +1092,7 @@ namespace TcEventConfigurator2
                 SourceId.Enabled = false;
                 EnableSourcename = false;
 		        eventid.Text = MaxEventid.ToString();
-                FieldsCreated = false;
+
             }
             else
             {
@@ -1100,8 +1100,8 @@ namespace TcEventConfigurator2
                 SourceId.Enabled = true;
                 EnableSourcename = true;
                 eventid.Text = "1";
-                FieldsCreated = false;
             }
+            FieldsCreated = false;
         }
 
         private void SourceId_TextChanged(object sender, EventArgs e)
