@@ -65,7 +65,6 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
             // that of Show itself; this depends on the call depth staying exactly as it is now.
             MethodBase mb = st.GetFrame(1).GetMethod();
             string method = mb.Name.ToLower();
-            Type type = mb.DeclaringType;
             var res = GetOperation(method);
             // With no element found, the unexpected-error text is used even if an operation word
             // matched.
@@ -99,8 +98,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         public static void Show(string prefix, Exception ex)
         {
             string msg;
-            bool result = ProcessEception(ex, out msg);
-            if (!result)
+            if (!ProcessEception(ex, out msg))
                 return;
             Process(prefix + "\r\n" + msg, new StackTrace());
         }
@@ -111,8 +109,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         public static void Show(Exception ex)
         {
             string msg;
-            bool result = ProcessEception(ex,out msg);
-            if (!result)
+            if (!ProcessEception(ex,out msg))
                 return;
             Process(msg, new StackTrace());
         }

@@ -139,11 +139,9 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         private int GetNextLink(out string pName)
         {
             pName = null;
-            int nflang = -1;
             try
             {
-                nflang = _doc.GetNextLink(ref pName);
-                return nflang;
+                return _doc.GetNextLink(ref pName);
             }
             catch (Exception ex)
             {
@@ -307,8 +305,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             try
             {
-                string link = _doc.get_Link(LangID);
-                return link != null;
+                return _doc.get_Link(LangID) != null;
             }
             catch (Exception)
             {

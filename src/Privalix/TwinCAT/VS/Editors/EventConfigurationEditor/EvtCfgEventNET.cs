@@ -67,11 +67,9 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
             EvtCfgEventNET Other = obj as EvtCfgEventNET;
             // A null or foreign argument throws here. Ordering is by source ID first and event ID
             // second: for example source 1/event 9 comes before source 2/event 1.
-            int iSrcId = Other.SourceId;
-            if (iSrcId.Equals(this.SourceId))
+            if (Other.SourceId.Equals(this.SourceId))
             {
-                int iId = this.Id;
-                return iId.CompareTo(Other.Id);
+                return this.Id.CompareTo(Other.Id);
             }
             return this.SourceId.CompareTo(Other.SourceId);
         }
@@ -86,8 +84,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             // This is always 0 for the same reason as in the source class, which keeps hashing
             // consistent with Equals but puts everything in one bucket.
-            int iId = this.Id;
-            return iId.GetHashCode() ^ this.Id.GetHashCode();
+            return this.Id.GetHashCode() ^ this.Id.GetHashCode();
         }
 
         /// <summary>
@@ -492,8 +489,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
             {
                 // The language ID is returned without checking for a null message, unlike
                 // GetNextName for sources.
-                int LangId = _evt.GetNextMessage(ref pMessage);
-                return LangId;
+                return _evt.GetNextMessage(ref pMessage);
             }
             catch (Exception ex)
             {

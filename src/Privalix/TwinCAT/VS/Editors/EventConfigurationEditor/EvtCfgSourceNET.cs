@@ -81,8 +81,7 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
         {
             // XOR of a value with itself is always zero, so every source gets hash code 0; hashed
             // collections still work, but every source lands in the same bucket.
-            int iId = this.Id;
-            return iId.GetHashCode() ^ this.Id.GetHashCode();
+            return this.Id.GetHashCode() ^ this.Id.GetHashCode();
         }
         /// <summary>
         /// Creates an event source with a given ID and returns it.

@@ -20,26 +20,26 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
             add
             {
                 PropertyChangedEventHandler handler = this.PropertyChangedEvent;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.PropertyChangedEvent, value2, handler2);
+                    previous = handler;
+                    PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
+                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.PropertyChangedEvent, updated, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
             remove
             {
                 PropertyChangedEventHandler handler = this.PropertyChangedEvent;
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler previous;
                 do
                 {
-                    handler2 = handler;
-                    PropertyChangedEventHandler value2 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.PropertyChangedEvent, value2, handler2);
+                    previous = handler;
+                    PropertyChangedEventHandler updated = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
+                    handler = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this.PropertyChangedEvent, updated, previous);
                 }
-                while (handler != handler2);
+                while (handler != previous);
             }
         }
 
@@ -289,8 +289,8 @@ namespace Privalix.TwinCAT.VS.Editors.EventConfigurationEditor
                         }
                         // Each entry has the form "name (*.ext)|*.ext". Two extensions a and b
                         // give "a (*.a)|*.a|b (*.b)|*.b", with allexts "*.a;*.b".
-                        extstr += ext2[j].ToString() + " (*." + exts[j].ToString() + ")|*." + exts[j].ToString();
-                        allexts += "*." + exts[j].ToString();
+                        extstr += ext2[j] + " (*." + exts[j] + ")|*." + exts[j];
+                        allexts += "*." + exts[j];
                  }
                 }
                 catch (Exception)
