@@ -409,7 +409,7 @@ namespace TcEventConfigurator2
                 short x = (short)((int)m.LParam);
                 short y = (short)((int)m.LParam >> 16);
 
-                System.Windows.Forms.ListViewHitTestInfo info = this.HitTest((int)x, (int)y);
+                System.Windows.Forms.ListViewHitTestInfo info = this.HitTest(x, y);
                 if (info.Item == null)
                 {
                     this.IsEditing = false;
@@ -424,7 +424,7 @@ namespace TcEventConfigurator2
                     {
                         this.Focus();
 
-                        bool a = SendMessage(this.Handle, 0x0201, (uint)((int)m.WParam), (uint)((int)m.LParam));
+                        SendMessage(this.Handle, 0x0201, (uint)((int)m.WParam), (uint)((int)m.LParam));
                         return;
                     }
                     // A second press on the cell that is already shown switches it from highlight
@@ -1125,10 +1125,10 @@ namespace TcEventConfigurator2
             }
             string s;
             string[] sli = new string[255];
-            int ll = -1;
+            int langId = -1;
             try
             {
-                ll = evt.GetFirstMessage(out s);
+                langId = evt.GetFirstMessage(out s);
             }
             catch (Exception ef)
             {
@@ -1139,21 +1139,21 @@ namespace TcEventConfigurator2
             {
                 sli[j] = "";
             }
-            while (ll > 0)
+            while (langId > 0)
             {
-                if (!this.Columns.ContainsKey(ll.ToString()))
+                if (!this.Columns.ContainsKey(langId.ToString()))
                 {
-                    this.addColumn(ll.ToString(), LangId.GetLangName(ll.ToString()));
+                    this.addColumn(langId.ToString(), LangId.GetLangName(langId.ToString()));
                 }
                 // k is reset after each message, so the column index is searched again from 0 for
                 // each language.
-                while (this.Columns[k].Name != ll.ToString())
+                while (this.Columns[k].Name != langId.ToString())
                 {
                     k++;
                 }
                 try
                 {
-                    this.setText(evt.Id.ToString(), ll.ToString(), s);
+                    this.setText(evt.Id.ToString(), langId.ToString(), s);
                     sli[k] = s;
                 }
                 catch (Exception ef)
@@ -1162,11 +1162,11 @@ namespace TcEventConfigurator2
                 }
                 try
                 {
-                    ll = evt.GetNextMessage(ref s);
+                    langId = evt.GetNextMessage(ref s);
                 }
                 catch (Exception ef)
                 {
-                    ll = -1;
+                    langId = -1;
                 }
                 k = 0;
             }

@@ -161,9 +161,9 @@ namespace TcEventConfigurator2
                 // are dropped, and first-seen order is kept. Example: with Id 10, merge ids {10,
                 // 4, 7} and original {7, 2}, the array is {10, 4, 7, 7, 2} and the result is {4,
                 // 7, 2}.
-                int minus = srcMerge.OtherIDs.Length + srcOrg.OtherIDs.Length;
-                int[] iMerged = new int[minus];
-                System.Collections.Generic.List<int> idOther = new System.Collections.Generic.List<int>(minus);
+                int total = srcMerge.OtherIDs.Length + srcOrg.OtherIDs.Length;
+                int[] iMerged = new int[total];
+                System.Collections.Generic.List<int> idOther = new System.Collections.Generic.List<int>(total);
 
                 srcMerge.OtherIDs.CopyTo(iMerged, 0);
                 srcOrg.OtherIDs.CopyTo(iMerged, srcMerge.OtherIDs.Length);

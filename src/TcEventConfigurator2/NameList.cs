@@ -37,8 +37,7 @@ namespace TcEventConfigurator2
         {
             if (i >= 0 && i < this.Count)
             {
-                NameRow aRow = (NameRow)this[i];
-                return aRow;
+                return (NameRow)this[i];
             }
             // An index out of range gives a blank row with language ID -1 instead of throwing, so
             // loops and lookups can go on.

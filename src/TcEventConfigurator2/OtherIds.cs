@@ -33,10 +33,10 @@ namespace TcEventConfigurator2
 
 		private void add_Click(object sender, System.EventArgs e)
 		{
-			int ids=0;
+			int id=0;
 			try
 			{
-				ids=Convert.ToInt32(addtext.Text);
+				id=Convert.ToInt32(addtext.Text);
 			}
 			catch(Exception)
 			{
@@ -46,13 +46,13 @@ namespace TcEventConfigurator2
 			// Rejects an ID already in the list, so the list never holds duplicates.
 			for(int i=0;i<otherlist.Items.Count;i++)
 			{
-				if(Convert.ToInt32(otherlist.Items[i])==ids)
+				if(Convert.ToInt32(otherlist.Items[i])==id)
 				{
 					ErrorMessageHandler.Show(LocRM.GetString("err_alreadyadded"));
 					return;
 				}
 			}
-			otherlist.Items.Add(ids);
+			otherlist.Items.Add(id);
 			// OtherIDs is assigned as a whole array, so it is rebuilt from every list item.
 			ArrayList al=new ArrayList();
 			for (int i=0;i<otherlist.Items.Count;i++)

@@ -825,7 +825,7 @@ namespace TcEventConfigurator2
                     Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_langnoint"));
                     // Trims the free-text box to its leading digits so the user can correct it.
                     // For example, "12a3" becomes "12" and "a12" becomes empty.
-                    string parser = "";
+                    string digits = "";
                     //parse valid numbers
                     for (int k = 0; k < message_LangId_other.Text.Length; k++)
                     {
@@ -833,14 +833,14 @@ namespace TcEventConfigurator2
                         try
                         {
                             Convert.ToInt16(message_LangId_other.Text[k].ToString());
-                            parser = parser + message_LangId_other.Text[k];
+                            digits = digits + message_LangId_other.Text[k];
                         }
                         catch (Exception )
                         {
                             break;
                         }
                     }
-                    message_LangId_other.Text = parser;
+                    message_LangId_other.Text = digits;
                 }   
                 return;
             }
@@ -972,8 +972,6 @@ namespace TcEventConfigurator2
         /// </summary>
         string errorcheck(int step)
         {
-            string err;
-
             if (step == 0)
             {
                 //check source-id
@@ -987,8 +985,7 @@ namespace TcEventConfigurator2
                         {
                             if (sourceID == Convert.ToInt32(SourceId.Text))
                             {
-                                err = LocRM.GetString("err_sourceinuse"); ;
-                                return err;
+                                return LocRM.GetString("err_sourceinuse");
                             }
                         }
                         this.rSourceId = Convert.ToInt32(SourceId.Text);
@@ -1003,8 +1000,7 @@ namespace TcEventConfigurator2
                 }
                 catch (Exception)
 				{
-					err = LocRM.GetString("err_invalidsourceid");
-					return err;
+					return LocRM.GetString("err_invalidsourceid");
 				}			
 			}
             else if (step == 1)
@@ -1017,8 +1013,7 @@ namespace TcEventConfigurator2
 
 				catch (Exception )
 				{
-					err = LocRM.GetString("err_invalideventid");
-					return err;
+					return LocRM.GetString("err_invalideventid");
 				}
                 // At least one language is required before the message page.
                 if (message_language_list.Items.Count <= 0)
