@@ -1767,7 +1767,7 @@ namespace TcEventConfigurator2
 		{
 			int left = this.Location.X + this.Width - axTcEventView1.Width;
 			int top = this.Location.Y + this.Height - statusBar1.Height - axTcEventView1.Height;
-			toolTip1.Show(LocRM.GetString("curactive"), axTcEventView1, e.X-left+20, e.Y-top+25, (int)(1000));
+			toolTip1.Show(LocRM.GetString("curactive"), axTcEventView1, e.X-left+20, e.Y-top+25, 1000);
 		}
 
 
@@ -1775,10 +1775,10 @@ namespace TcEventConfigurator2
 		#region events
 		private void OnLinkEdit(object sender)
 		{
-			Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgDocLinkNET e = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgDocLinkNET(sender as TCEVENTCONFIGLib.EvtCfgDocLink);
-			Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = e.Parent;
+			Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgDocLinkNET lnk = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgDocLinkNET(sender as TCEVENTCONFIGLib.EvtCfgDocLink);
+			Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = lnk.Parent;
 			Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET src = evt.Parent;			
-			updateDoklinkList(evt.Id, src.Id, e.Name);
+			updateDoklinkList(evt.Id, src.Id, lnk.Name);
 			hasChanged = true;
 		}
 
@@ -2110,19 +2110,19 @@ namespace TcEventConfigurator2
 
 		private void updateStats()
 		{
-			int source = 0;
-			int evt = 0;
-			int lnk = 0;
+			int sourceCount = 0;
+			int eventCount = 0;
+			int linkCount = 0;
 			try
 			{
-				cfg.GetConfigSize(out source, out evt, out lnk);
+				cfg.GetConfigSize(out sourceCount, out eventCount, out linkCount);
 			} catch  (Exception)
 			{ }
 			// Panels 1 to 3 show sources, events and doc links in designer order, and panel 0
 			// holds the info text. If the size query fails, zeros are shown.
-			statusBar1.Panels[1].Text = source.ToString();
-			statusBar1.Panels[2].Text = evt.ToString();
-			statusBar1.Panels[3].Text = lnk.ToString();				
+			statusBar1.Panels[1].Text = sourceCount.ToString();
+			statusBar1.Panels[2].Text = eventCount.ToString();
+			statusBar1.Panels[3].Text = linkCount.ToString();				
 		}
 
 		private void UpdateListView(TCEVENTCONFIGLib.IEvtCfgSource src)
@@ -2312,18 +2312,18 @@ namespace TcEventConfigurator2
 		{			
             Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET source = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET(cfg, SourceId);
 			string name = "";
-            int count = -1;
+            int langid = -1;
 			nameList.Clear();
 			nameList.SourceId = SourceId;			
 
 			// GetFirstName and GetNextName return the language id of each name, and -1 after the
 			// last one.
-			count = source.GetFirstName(out name);
+			langid = source.GetFirstName(out name);
 
-            while (count != -1)
+            while (langid != -1)
             {
-				nameList.Add(new NameRow(name, count, false));
-				count = source.GetNextName(out name);
+				nameList.Add(new NameRow(name, langid, false));
+				langid = source.GetNextName(out name);
 			}
 
 			// The same list object stays bound, and Refresh makes the grid read its rows again.
@@ -2445,7 +2445,7 @@ namespace TcEventConfigurator2
             {
 				// save data
 				int oldlangid = nameList.getNameRow(lastRow).LangIdOld;
-				string oldname = nameList.getNameRow(lastRow).Name;
+				string name = nameList.getNameRow(lastRow).Name;
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET source = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET(cfg, nameList.SourceId);
                 // Column 0 is the LangId column. The edited row counts itself, so more than one
                 // row with the id is a clash, and the row is then restored from LangIdOld.
@@ -2456,7 +2456,7 @@ namespace TcEventConfigurator2
                     if (nameList.countLangIds(langid) > 1)
                     {
                         Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_langexists"));
-                        nameList[lastRow] = new NameRow(oldname, oldlangid);
+                        nameList[lastRow] = new NameRow(name, oldlangid);
                         dataGridName.Refresh();
                     }
                     else
@@ -2467,7 +2467,7 @@ namespace TcEventConfigurator2
                         deleteNameGridEvents();
                         deleteAxEvents();
                         source.RemoveName(oldlangid);
-                        source.set_Name(langid, oldname);
+                        source.set_Name(langid, name);
                         createAxEvents();
                         createNameGridEvents();
                     }
@@ -2478,7 +2478,7 @@ namespace TcEventConfigurator2
                     deleteNameGridEvents();
                     deleteAxEvents();
                     source.RemoveName(langid);
-                    source.set_Name(langid, oldname);
+                    source.set_Name(langid, name);
                     createAxEvents();
                     createNameGridEvents();
                 }
@@ -2503,8 +2503,7 @@ namespace TcEventConfigurator2
 				createAxEvents();
 			}
 			
-			DataGridCell currentCell = dataGridName.CurrentCell;
-			lastCell = currentCell.ColumnNumber;
+			lastCell = dataGridName.CurrentCell.ColumnNumber;
 			lastRow = dataGridName.CurrentRowIndex;
 			this.updateButtons();
 		}
@@ -2622,7 +2621,7 @@ namespace TcEventConfigurator2
             {
 				// save data
 				int oldlangid = messageList.getNameRow(lastRow).LangIdOld;
-				string oldname = messageList.getNameRow(lastRow).Name;
+				string name = messageList.getNameRow(lastRow).Name;
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET(cfg, messageList.EventId, messageList.SourceId);
                 // Follows the same rules as the name grid, applied to the event's messages.
                 if (lastCell == 0)
@@ -2630,7 +2629,7 @@ namespace TcEventConfigurator2
                     if (messageList.countLangIds(langid) > 1)
                     {
                         Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_langexists"));
-                        messageList[lastRow] = new NameRow(oldname, oldlangid);
+                        messageList[lastRow] = new NameRow(name, oldlangid);
                         dataGridMessage.Refresh();
                     }
                     else
@@ -2638,7 +2637,7 @@ namespace TcEventConfigurator2
                         deleteMessageGridEvents();
                         deleteAxEvents();
                         evt.RemoveMessage(oldlangid);
-                        evt.set_MsgString(langid, oldname);
+                        evt.set_MsgString(langid, name);
                         createAxEvents();
                         createMessageGridEvents();
                     }
@@ -2648,7 +2647,7 @@ namespace TcEventConfigurator2
                     deleteMessageGridEvents();
                     deleteAxEvents();
                     evt.RemoveMessage(langid);
-                    evt.set_MsgString(langid, oldname);
+                    evt.set_MsgString(langid, name);
                     createAxEvents();
                     createMessageGridEvents();
                 }
@@ -2680,8 +2679,7 @@ namespace TcEventConfigurator2
 				createAxEvents();
 			}
 			
-			DataGridCell currentCell = dataGridMessage.CurrentCell;
-			lastCell = currentCell.ColumnNumber;
+			lastCell = dataGridMessage.CurrentCell.ColumnNumber;
 			lastRow = dataGridMessage.CurrentRowIndex;					
 		}
 
@@ -2808,7 +2806,7 @@ namespace TcEventConfigurator2
             {
 				// save data
 				int oldlangid = dokList.getNameRow(lastRow).LangIdOld;
-				string oldname = dokList.getNameRow(lastRow).Name;
+				string name = dokList.getNameRow(lastRow).Name;
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET(cfg, dokList.EventId, dokList.SourceId);
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgDocLinkNET lnk = evt.GetDocLink(dokList.DokName);
                 // Follows the same rules as the name grid, applied to the URLs of dokList.DokName.
@@ -2817,7 +2815,7 @@ namespace TcEventConfigurator2
                     if (dokList.countLangIds(langid) > 1)
                     {
                         Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_langexists"));
-                        dokList[lastRow] = new NameRow(oldname, oldlangid);
+                        dokList[lastRow] = new NameRow(name, oldlangid);
                         dataGridDok.Refresh();
                     }
                     else
@@ -2825,7 +2823,7 @@ namespace TcEventConfigurator2
                         deleteDokGridEvents();
                         deleteAxEvents();
                         lnk.RemoveLink(oldlangid);
-                        lnk.set_Link(langid, oldname);
+                        lnk.set_Link(langid, name);
                         createAxEvents();
                         createDokGridEvents();
                     }
@@ -2835,7 +2833,7 @@ namespace TcEventConfigurator2
                     deleteDokGridEvents();
                     deleteAxEvents();
                     lnk.RemoveLink(langid);
-                    lnk.set_Link(langid, oldname);
+                    lnk.set_Link(langid, name);
                     createAxEvents();
                     createDokGridEvents();
                 }
@@ -2869,8 +2867,7 @@ namespace TcEventConfigurator2
 				createAxEvents();
 			}
 			
-			DataGridCell currentCell = dataGridDok.CurrentCell;
-			lastCell = currentCell.ColumnNumber;
+			lastCell = dataGridDok.CurrentCell.ColumnNumber;
 			lastRow = dataGridDok.CurrentRowIndex;			
 			this.updateButtons();			
 		}
@@ -2989,7 +2986,7 @@ namespace TcEventConfigurator2
 		/// Invoke runs the progress step on the UI thread and blocks the caller until it is done.
 		/// performStep must already be assigned.
 		/// </summary>
-		private void eventLoaded(int x) 
+		private void eventLoaded(int count) 
 		{
 			this.Invoke(performStep);
 		}
@@ -3365,7 +3362,7 @@ namespace TcEventConfigurator2
         /// </summary>
         private ArrayList GetSourceIdList(long sourceid, out int selected, out ArrayList ids)
         {
-            ArrayList sourcenameids = new ArrayList();			
+            ArrayList sourcenames = new ArrayList();			
             selected = -1;
             ids = new ArrayList();
             int count = 0;
@@ -3378,7 +3375,7 @@ namespace TcEventConfigurator2
                 {
                     name = "ID " + (count + 1);
                 }
-                sourcenameids.Add(name);                
+                sourcenames.Add(name);                
 
                 
                 if (sourceid == source.Id)
@@ -3387,34 +3384,32 @@ namespace TcEventConfigurator2
                 }
                 count++;
             }
-            return sourcenameids;
+            return sourcenames;
         }
 
 		// wizard
 		#region WIZARD
 		private void menuWizard_Click(object sender, System.EventArgs e)
 		{
-            Wizard i = new Wizard();
+            Wizard wizard = new Wizard();
 			int selected;
             ArrayList sourceids;
 
             ArrayList sourcenames = GetSourceIdList(nameList.SourceId, out selected, out sourceids);
 			
-            i.SourceIDs = sourceids;
+            wizard.SourceIDs = sourceids;
 
-			i.SourceList.Items.AddRange(sourcenames.ToArray());
-			i.SourceList.SelectedIndex = selected;
+			wizard.SourceList.Items.AddRange(sourcenames.ToArray());
+			wizard.SourceList.SelectedIndex = selected;
 
             int source_id = cfg.NextFreeSourceId;
 
 			int event_id = 0;
 			if(nameList.SourceId != -1)
 			{
-                Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET source = null;
                 if (cfg.HasSource(nameList.SourceId))
                 {
-                    source = cfg.GetSource(nameList.SourceId);
-                    event_id = source.NextFreeEventId;
+                    event_id = cfg.GetSource(nameList.SourceId).NextFreeEventId;
                 }
 			}
 
@@ -3428,25 +3423,25 @@ namespace TcEventConfigurator2
 				event_id = 1;
 			}
 
-			i.SourceId.Text = System.Convert.ToString(source_id);
-			i.MaxEventid	= event_id;
+			wizard.SourceId.Text = System.Convert.ToString(source_id);
+			wizard.MaxEventid	= event_id;
 
-			if(i.ShowDialog() == DialogResult.OK)
+			if(wizard.ShowDialog() == DialogResult.OK)
 			{
                 Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET src;
                 // The wizard's source id may name an existing source, which is then reused.
-                if (!cfg.HasSource(i.rSourceId))
+                if (!cfg.HasSource(wizard.rSourceId))
                 {
-                    src = Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET.Create(cfg, i.rSourceId);
+                    src = Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET.Create(cfg, wizard.rSourceId);
                     cfg.AddSource(src.Base);
                 }
                 else
                 {
-                    src = cfg.GetSource(i.rSourceId);
+                    src = cfg.GetSource(wizard.rSourceId);
                 }
 
 				// An event id that is already in use aborts with an error.
-				if(src.HasEvent(i.rEventId))
+				if(src.HasEvent(wizard.rEventId))
 				{
 					Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.ErrorMessageHandler.Show(LocRM.GetString("err_evtinuse"));
 					return;
@@ -3454,19 +3449,19 @@ namespace TcEventConfigurator2
 
 				// Source names are written per language first, and a refused name aborts before
 				// the event is created.
-				for(int z = 0; z < i.rMessageCount; z++)
+				for(int z = 0; z < wizard.rMessageCount; z++)
 				{
-					if(!src.set_Name(i.rLangIds[z], i.rSourceNames[z]))
+					if(!src.set_Name(wizard.rLangIds[z], wizard.rSourceNames[z]))
 					{
 						return;
 					}
 				}
-                Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET.Create(src, i.rEventId);
+                Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET.Create(src, wizard.rEventId);
 				
 				// Messages are attached before AddEvent, so the event enters the source complete.
-				for(int z = 0; z < i.rMessageCount; z++)
+				for(int z = 0; z < wizard.rMessageCount; z++)
 				{
-					evt.set_MsgString(i.rLangIds[z], i.rMessages[z]);
+					evt.set_MsgString(wizard.rLangIds[z], wizard.rMessages[z]);
 				}
 
 				src.AddEvent(evt.Base);
@@ -3536,7 +3531,6 @@ namespace TcEventConfigurator2
 			// read actual status
 			string[] subkeys = rk.GetValueNames();
 			ArrayList list = new ArrayList();
-			int i = 0;
 			// Every value is deleted and the remaining files are rewritten from key 0, which
 			// closes the gap a moved or removed file leaves. Example: keys 0 to 3 hold A, B, C, D
 			// and C is opened again; the result is A, B, D at 0 to 2 and C at 3.
@@ -3545,7 +3539,6 @@ namespace TcEventConfigurator2
 				if(rk.GetValue(subkey).ToString() != filename) 
 				{
 					list.Add(rk.GetValue(subkey).ToString());
-					i++;
 				}
 				rk.DeleteValue(subkey);
 			}
@@ -3697,25 +3690,25 @@ namespace TcEventConfigurator2
 					}
 					break;
 				case EventConfiguratorFocus.Message:
-                    Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET msgLink = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET(cfg, messageList.EventId, messageList.SourceId);
+                    Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET evt = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgEventNET(cfg, messageList.EventId, messageList.SourceId);
 					i = messageList.lastLangId+1;
-					if(msgLink.IsValid)
+					if(evt.IsValid)
 					{
 						for(int z=0; z<copyMessageArr.Count; z++)
 						{
-							msgLink.set_MsgString(i, copyMessageArr.getNameRow(z).Name);							
+							evt.set_MsgString(i, copyMessageArr.getNameRow(z).Name);							
 							i++;
 						}
 					}
 					break;
 				case EventConfiguratorFocus.Name:
-                    Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET namelink = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET(cfg, nameList.SourceId);
+                    Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET source = new Privalix.TwinCAT.VS.Editors.EventConfigurationEditor.EvtCfgSourceNET(cfg, nameList.SourceId);
 					i = nameList.lastLangId+1;
-					if(namelink.IsValid)
+					if(source.IsValid)
 					{
 						for(int z=0; z<copyNameArr.Count; z++)
 						{
-							namelink.set_Name(i, copyNameArr.getNameRow(z).Name);
+							source.set_Name(i, copyNameArr.getNameRow(z).Name);
 							i++;
 						}
 					}
@@ -4277,9 +4270,9 @@ namespace TcEventConfigurator2
 						{
 							// The new URL gets the next id after lastLangId and the placeholder
 							// text "URL", and the tree selects it.
-							int goto_row = dokList.lastLangId+1;
-							lnk.set_Link(goto_row, "URL");
-							axEvtCfgEditor1.SelectItem(lnk.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK_URL, goto_row);
+							int newid = dokList.lastLangId+1;
+							lnk.set_Link(newid, "URL");
+							axEvtCfgEditor1.SelectItem(lnk.Base, TCEVENTCONFIGLib.EVTCFGEDITOR_ITEMTYPES.ITEM_DOCLINK_URL, newid);
 						}
 					}
 				}
@@ -4463,9 +4456,9 @@ namespace TcEventConfigurator2
 				// with restart set, and the next close relaunches it.
 				this.restart = true;
 
-				// Mono's Application.Exit raises no FormClosed, so the relaunch in
-				// Main1_FormClosed never ran there. Close ends the program with the main window
-				// and runs before_close through Main1_Closing, so the save question comes once.
+				// Close is used because Mono's Application.Exit raises no FormClosed, so the
+				// relaunch in Main1_FormClosed would not run. Close ends the program with the main
+				// window and runs before_close through Main1_Closing.
 				this.Close();
 			}
 		}
