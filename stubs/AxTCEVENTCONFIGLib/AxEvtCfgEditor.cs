@@ -61,8 +61,8 @@ namespace AxTCEVENTCONFIGLib
 
         public override int GetHashCode()
         {
-            int item = Item == null ? 0 : RuntimeHelpers.GetHashCode(Item);
-            return item ^ ((int)Type << 24) ^ LangId;
+            int itemHash = Item == null ? 0 : RuntimeHelpers.GetHashCode(Item);
+            return itemHash ^ ((int)Type << 24) ^ LangId;
         }
     }
 

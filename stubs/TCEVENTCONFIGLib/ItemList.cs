@@ -129,11 +129,6 @@ namespace TCEVENTCONFIGLib
             return texts.FindIndex(delegate(KeyValuePair<int, string> kv) { return kv.Key == langId; });
         }
 
-        public bool Contains(int langId)
-        {
-            return IndexOf(langId) >= 0;
-        }
-
         /// <summary>
         /// The text of the language; false when the language has none.
         /// </summary>

@@ -182,7 +182,7 @@ namespace TcEventConfigurator2.Tests
                 // Enter with another row selected opens that row's first message.
                 list.Items["1"].Selected = false;
                 list.Items["2"].Selected = true;
-                Ui.Call(list, "WndProc", Message.Create(list.Handle, 0x0100, (IntPtr)13, IntPtr.Zero));
+                Ui.Call(list, "WndProc", Message.Create(list.Handle, 0x0100, (IntPtr)Keys.Enter, IntPtr.Zero));
                 Assert.Equal("Cold", EditBox(list).Text);
             });
         }

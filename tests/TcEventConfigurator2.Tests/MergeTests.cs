@@ -74,9 +74,9 @@ namespace TcEventConfigurator2.Tests
             return main.cfg.Base.GetSource(id);
         }
 
-        static string Msg(Main1 main, int src, int evt, int lcid)
+        static string Msg(Main1 main, int sourceId, int eventId, int lcid)
         {
-            try { return Source(main, src).GetEvent(evt).get_MsgString(lcid); }
+            try { return Source(main, sourceId).GetEvent(eventId).get_MsgString(lcid); }
             catch (Exception) { return null; }
         }
 

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TcEventConfigurator2.Tests
 {
-    /// <summary>Rules that the jobs rest on: the text functions of EF and doc-link equality.</summary>
+    /// <summary>The text functions of EF and doc-link equality.</summary>
     public class RuleTests
     {
         [Fact]
